@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class LockedContentClick : MonoBehaviour 
+{
+	public AnimScaleManual myAnim;
+	
+	void Update () 
+	{
+		if(GeneralManager.Instance.isLockedClicked())
+		{
+			myAnim.Play();
+		}
+	}
+}

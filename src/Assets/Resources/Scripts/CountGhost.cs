@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CountGhost : MonoBehaviour {
+	void Start () {
+	    GameManager.Instance.GhostBirth();
+	    }
+	}

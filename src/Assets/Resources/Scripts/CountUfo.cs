@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CountUfo : MonoBehaviour {
+	void OnDisable () {
+	    if ( GameManager.Instance != null ) {
+            GameManager.Instance.UfoCrash();
+	        }
+	    }
+	}

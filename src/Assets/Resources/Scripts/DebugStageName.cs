@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DebugStageName : MonoBehaviour {
+    public Text myText;
+
+    void OnEnable () {
+        myText.text = string.Empty;
+        }
+
+    void Awake () {
+        myText.text = string.Empty;
+        }
+
+    void Update () {
+	    }
+    }

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class DestroyDelayCS : MonoBehaviour {
+    public bool manualTrigger;
+    public bool randomize;
+    public float delay = 3.0f;
+
+	void OnEnable () {
+        if ( manualTrigger ) {
+            return;
+            }
+        if ( randomize ) {
+            delay = delay + Random.Range(-delay / 5.0f, delay / 5.0f);
+            }
+	    Invoke("Perform", delay);
+		}
+
+    void OnDisable () {
+        CancelInvoke();
+        }
+
+    void Perform () {
+        gameObject.SetActive(false);
+        }
+	}

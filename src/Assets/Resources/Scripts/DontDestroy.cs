@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DontDestroy : MonoBehaviour {
+	void Awake () {
+        DontDestroyOnLoad(gameObject);
+        }
+    }

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class Grower : MonoBehaviour {
+	public bool randomize;
+	public Vector3 startscale = Vector3.one;
+	private Vector3 endscale = Vector3.one;
+	public float scaling = 2f;
+	public float speed = 2f;
+	public float min = 0.6f;
+	public float max = 2f;
+	
+	void Start () {
+		if(randomize) {
+			startscale *= Random.Range( min, max );
+			scaling += Random.Range (-0.25f, 0.25f);
+		}
+		transform.localScale = startscale;
+		endscale = Vector3.one * scaling;
+		endscale = new Vector3( 1f *scaling + Random.Range (-0.6f, 0.6f), 1f, 1f*scaling + Random.Range (-0.6f, 0.6f) );
+	}
+	
+	void Update () {
+		transform.localScale = Vector3.Lerp( transform.localScale, endscale, Time.deltaTime * speed );
+	}
+}

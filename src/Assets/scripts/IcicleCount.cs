@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class IcicleCount : MonoBehaviour {
+	void OnDisable() {
+		GameManager.Instance.IcicleSurvived();
+	}
+}

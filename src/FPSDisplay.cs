@@ -1,0 +1,25 @@
+using UnityEngine;
+ 
+//Attach this to any object to make a frames/second indicator.
+public class FPSDisplay : MonoBehaviour {
+        float deltaTime = 0.0f;   
+
+        private void Update () {
+                deltaTime += (Time.unscaledDeltaTime - deltaTime) * 0.1f;
+        }
+
+        private void OnGUI () {
+                int w = Screen.width, h = Screen.height;
+ 
+                GUIStyle style = new GUIStyle();
+ 
+                Rect rect = new Rect(10, 0, w, h * 2 / 100);
+                style.alignment = TextAnchor.UpperLeft;
+                style.fontSize = h * 2 / 100;
+                style.normal.textColor = Color.cyan;
+                float msec = deltaTime * 1000.0f;
+                float fps = 1.0f / deltaTime;
+                string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+                GUI.Label(rect, text, style);
+        }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FirstBootOnly : MonoBehaviour {
+
+	private void Awake () {
+		if(PlayerPrefs.HasKey("FirstBootDone")){
+			CancelInvoke();
+			Destroy(gameObject);
+		}
+	}
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+public class DoTweenImageBlink : MonoBehaviour {
+	public Ease myEase;
+	public LoopType myLoop;
+
+	public Image rendi;
+
+	bool testBool;
+	public bool negative;
+
+	private float initValue=1f;
+	private float startValue=1f;
+	private float endValue=3f;
+	public float duration = 1.0f;
+	public float treshold=0.1f;
+	
+	// Use this for initialization
+	void Start () {
+
+		if(treshold<0.1f){
+			treshold=0.1f;
+		} else if(treshold>=duration){
+			treshold=duration-0.1f;
+		}
+		initValue=startValue;
+
+		DOTween.Init(false,true,LogBehaviour.ErrorsOnly);
+
+		DOTween.To( ()=> startValue , x=> startValue=x, endValue, duration).SetEase(myEase).SetLoops(-1,myLoop).SetUpdate(true);
+	}
+
+	void Update () {
+
+		if(startValue>endValue-treshold){
+			testBool = true;
+		} else if(startValue<initValue+treshold){
+			testBool = false;
+		}
+
+		rendi.enabled = testBool==negative;
+
+
+	}
+		
+}
