@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.ParticleSystem (state only, nothing is emitted), not Unity's code.
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        public bool enableEmission = true;
+        public bool isPlaying;
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+}
