@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class SaveData
+{
+    public Dictionary<string, CarData> cars;
+    public int index;
+}
