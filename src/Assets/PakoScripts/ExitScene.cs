@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExitScene : MonoBehaviour
+{
+    void Start()
+    {
+        Application.Quit();
+    }
+}
