@@ -5,17 +5,11 @@ namespace UnityEngine.Purchasing
 {
     public static class Store
     {
-        static readonly Dictionary<string, string[]> products = new Dictionary<string, string[]>();
         static readonly HashSet<string> paid = new HashSet<string>();
 
         static Store()
         {
             Engine.onReset += paid.Clear;
-        }
-
-        public static void AddProduct(string productId, string title, string price)
-        {
-            products[productId] = new[] { title, price };
         }
 
         // For tests only.
@@ -43,12 +37,12 @@ namespace UnityEngine.Purchasing
 
         public static string Title(string productId)
         {
-            return products.TryGetValue(productId, out string[] p) ? p[0] : productId;
+            return productId;
         }
 
         public static string Price(string productId)
         {
-            return products.TryGetValue(productId, out string[] p) ? p[1] : "0.99 €";
+            return "0.99 €";
         }
     }
 }
