@@ -618,6 +618,8 @@ public class GameManager : MonoBehaviour {
 		carsCamera.SetActive(status);
 		carsSmoke.SetActive(status);
 		carsPanel = status;
+		if (!status)
+			ChangeMenu(MenuPhase.Title);
 	}
 	
 	private void OptionsMenu(bool status) {
@@ -2137,7 +2139,7 @@ public class GameManager : MonoBehaviour {
 		if (!gameOver) {
 			icicleSurvived++;
 		
-			if (icicleSurvived >= 10) {
+			if (!GeneralManager.Instance.isUnlocked("SNOWCAT") && icicleSurvived >= 10) {
 				GeneralManager.Instance.Unlock("SNOWCAT");
 				NameTimer("SNOWCAT UNLOCKED", 1.4f);
 			}
@@ -2745,7 +2747,7 @@ public class GameManager : MonoBehaviour {
 	public void GhostBirth() {
 		releasedGhosts++;
 		MyDebug.Log("ghosts released: "+releasedGhosts);
-		if (playerHasVisited("CEMETERY") && releasedGhosts >= 6) {
+		if (!GeneralManager.Instance.isUnlocked("RV") && playerHasVisited("CEMETERY") && releasedGhosts >= 6) {
 			GeneralManager.Instance.Unlock("RV");
 			NameTimer("RV UNLOCKED", 1.4f);
 		}
@@ -2793,6 +2795,7 @@ public class GameManager : MonoBehaviour {
 		
 		PlayerPrefs.DeleteAll();
 		GeneralManager.Instance.Delete();
+		TableManager.Instance.myTable.Clear();
 		
 	}
 	
