@@ -236,7 +236,7 @@ public class GeneralManager : MonoBehaviour {
 			//COUNTRYMAN
 			if (itemsThisRound>=10)Unlock("COUNTRYMAN");
 			//LOWRIDER (90 sek)
-			if (CarCountTimeRecord(90f)>=1)Unlock("LOWRIDER");
+			if (timeScore>=90f)Unlock("LOWRIDER");
 		}
 		//ROD (60 sek LOWRIDER)
 		if (TimeRecord("LOWRIDER")>=60f)Unlock("ROD");
