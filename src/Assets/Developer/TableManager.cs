@@ -169,6 +169,8 @@ public class TableManager : MonoBehaviour
         }
 
         myTable.Add(new TableEntry(addedMap, addedCar, addedScore));
+        if (GameManager.Instance != null && addedScore >= TableEntry.bronzeLimit)
+            GameManager.Instance.Award(1);//the entry's medal counts only now that it is in the table
 
         Save();
     }
