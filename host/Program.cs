@@ -48,6 +48,7 @@ public static class Boot
                 {
                     Engine.Frame();
                     Input.SetButton(b, false);
+                    Engine.Frame();
                 }
                 return "";
             case "key":
@@ -55,6 +56,7 @@ public static class Boot
                 Input.SetKey(k, true);
                 Engine.Frame();
                 Input.SetKey(k, false);
+                Engine.Frame();
                 return "";
             case "touch":
                 return Touch(arg);
