@@ -1,0 +1,350 @@
+// One short test for each of the 24 jobs in PLAN.md, played from the start as a player would.
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class Jobs
+{
+    static GameManager Gm { get { return Play.Gm; } }
+
+    [Fact]
+    public void J01_FirstBootAsksAgreementThenTitle()
+    {
+        Play.Boot();
+        Play.Do("frames 3");
+        Assert.Equal("agreement", Play.Scene);
+        Play.Do("click AcceptButton", "frames 2");
+        Assert.Equal("game", Play.Scene);
+        Assert.Equal(GameManager.MenuPhase.Title, Gm.menuPhase);
+        Assert.True(Gm.mainMenu.activeSelf);
+        Assert.NotNull(GeneralManager.Instance);
+        Assert.NotNull(TableManager.Instance);
+    }
+
+    [Fact]
+    public void J02_CarRecordsSavedAndShownAfterNextStart()
+    {
+        Play.Run();
+        Play.Die();
+        float best = Play.Cars.TimeRecord("OG");
+        Assert.True(best > 0f);
+        Assert.True(File.Exists(Path.Combine(Play.Dir, "carInfo.dat")));
+        Assert.True(PlayerPrefs.GetString("MySaves").Length > 1);
+        Play.Title(Play.Dir);
+        Play.Do("click CarsButton", "click NextCarButton");
+        Assert.Contains("最佳时间: " + best + " 秒", Play.Text("CarSpecs"));
+    }
+
+    [Fact]
+    public void J03_SubmitOpensCarsCancelStepsBackThenExits()
+    {
+        // A frame after each press: the host's "press" releases without one, so a second press would go unseen.
+        Play.Title();
+        Play.Do("press Submit", "frames 1");
+        Assert.True(Gm.carsMenu.activeSelf);
+        Assert.Equal(GameManager.MenuPhase.Car, Gm.menuPhase);
+        Play.Do("press Cancel", "frames 1");
+        Assert.True(Gm.mainMenu.activeSelf);
+        Assert.False(Gm.carsMenu.activeSelf);
+        Play.Do("press Cancel", "frames 2");
+        Assert.Equal("exit", Play.Scene);
+        Assert.True(Engine.quitRequested);
+    }
+
+    [Fact]
+    public void J04_LockedCarRefusesToStart()
+    {
+        Play.Title();
+        Play.Do("click CarsButton", "click NextCarButton");
+        Assert.Equal("MUSCLE", Play.Text("CarName"));
+        Assert.Equal("2/44", Play.Text("CarIndex"));
+        Assert.Equal("naMat", Gm.player.GetComponentsInChildren<Renderer>()[0].material.name);
+        Play.Do("click StartButton");
+        Assert.Equal(GameManager.MenuPhase.Car, Gm.menuPhase);
+        Assert.False(Gm.isGameStarted());
+        Assert.Equal("honk", SoundManager.Instance.sfxAltSource.clip.name);
+        Assert.Equal(new Color(1f, 0.35f, 0f, 1f), GameObject.Find("CarSpecs").GetComponent<UnityEngine.UI.Text>().color);
+        Assert.NotEqual(Vector3.one, GameObject.Find("CarPreview").transform.localScale);
+    }
+
+    [Fact]
+    public void J05_HoldingRightSteersRightAndTiltsTyres()
+    {
+        Play.Run();
+        Play.Do("touch right", "wait 0.5");
+        float yaw = Gm.player.eulerAngles.y;
+        Assert.InRange(yaw, 10f, 180f);
+        Assert.True(Gm.player.position.x > 0f);
+        Assert.InRange(Gm.player.GetComponentsInChildren<TiltTires>()[0].transform.localEulerAngles.y, 20f, 31f);
+        Play.Do("touch both", "wait 0.3");
+        Assert.True(Gm.player.GetComponent<CarCtrl>().skid);
+    }
+
+    [Fact]
+    public void J06_SecondStageNeedsAMedal()
+    {
+        Play.Title();
+        Play.Do("click CarsButton", "click NextButton");
+        Assert.Equal(GameManager.MenuPhase.Stage, Gm.menuPhase);
+        Play.Do("click NextStageButton", "frames 2");
+        Assert.Equal(1, PlayerPrefs.GetInt("StageIndex"));
+        Assert.Equal("1", Play.Text("StageLockText"));
+        Assert.NotNull(GameObject.Find("WINTER(Clone)"));
+        Assert.Null(GameObject.Find("MALL(Clone)"));
+        Play.Do("click StageStartButton");
+        Assert.False(Gm.isGameStarted());
+        Assert.Equal("honk", SoundManager.Instance.sfxAltSource.clip.name);
+    }
+
+    [Fact]
+    public void J07_TilesFollowThePlayer()
+    {
+        Play.Run();
+        Play.God();
+        Play.Do("wait 9");
+        int z = Mathf.RoundToInt(Gm.player.position.z / 66f);
+        Assert.True(z >= 2);
+        Assert.NotNull(GameObject.Find("stage_0_" + (z + 1)));
+        Assert.NotNull(GameObject.Find("stage_1_" + z));
+        Assert.Null(GameObject.Find("stage_1_0"));
+    }
+
+    [Fact]
+    public void J08_StartWithItemShowsItTheClockAndMilestones()
+    {
+        Play.Title();
+        Play.Do("click CarsButton", "click NextItemButton");
+        string item = Play.Text("ChosenItemName");
+        Assert.False(string.IsNullOrEmpty(item));
+        Play.Do("click StartWithItemButton", "wait 1");
+        Assert.Equal(GameManager.MenuPhase.Game, Gm.menuPhase);
+        Assert.Contains("*" + item + "*", Play.Text("ItemText"));
+        Assert.StartsWith("0:1.", Play.Text("TimeText"));
+        Assert.Equal("0", Play.Text("CrashesText"));
+        Play.God();
+        Play.Do("wait 29.2");
+        Assert.Equal("30 SEC!", Play.Text("TimeStepTitle"));
+    }
+
+    [Fact]
+    public void J09_CopsSpawnAndChase()
+    {
+        Play.Run();
+        Play.God();
+        Play.Do("wait 2");
+        Assert.True(Gm.activeEnemies.FindAll(c => c.activeInHierarchy).Count >= 2);
+        GameObject cop = Gm.activeEnemies.Find(c => c.activeInHierarchy);
+        Vector3 v = cop.GetComponent<Rigidbody>().velocity;
+        Assert.True(v.magnitude > 5f);
+        Assert.True(Vector3.Dot(v, Gm.player.position - cop.transform.position) > 0f);
+    }
+
+    [Fact]
+    public void J10_BombWrecksNearbyCopsAndCountsCrashes()
+    {
+        Play.Title();
+        Play.PickItem("炸弹");
+        Play.Do("click StartWithItemButton");
+        Play.God();
+        Play.Do("wait 2.5", "click ItemButton", "frames 2");
+        Assert.True(int.Parse(Play.Text("CrashesText")) >= 1);
+        Assert.Null(GameObject.Find("FirstEnemy"));
+        Assert.NotNull(GameObject.Find("explosionLarge(Clone)"));
+    }
+
+    [Fact]
+    public void J11_DrivingIntoAnItemPicksItAndTheButtonUsesIt()
+    {
+        Play.Run();
+        Play.God();
+        Play.Do("frames 2");
+        Gm.SpawnItem(Gm.player.position + Gm.player.forward * 12f);
+        Play.Do("wait 1.5");
+        Assert.True(Gm.isItemPicked());
+        string name = Play.Text("ItemPickedName");
+        Assert.Contains("*" + name + "*", Play.Text("ItemText"));
+        Play.Do("click ItemButton");
+        Assert.False(Gm.isItemPicked());
+        Assert.Equal("", Play.Text("ItemText"));
+    }
+
+    [Fact]
+    public void J12_PauseButtonCancelAndFocusLoss()
+    {
+        Play.Run();
+        Play.Do("click PauseButton");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Gm.pauseMenu.activeSelf);
+        Play.Do("press Cancel");
+        Assert.Equal(GameManager.MenuPhase.Game, Gm.menuPhase);
+        Assert.Equal(1f, Time.timeScale);
+        Engine.ApplicationFocus(false);
+        Play.Do("frames 1");
+        Assert.True(Gm.isPaused());
+        Assert.False(SoundManager.Instance.musicSource.isPlaying);
+    }
+
+    [Fact]
+    public void J13_GameOverShowsBustedScreenAndKeepsRecords()
+    {
+        Play.Run();
+        Play.Die();
+        Assert.Equal("爆炸", Play.Text("BustedTitle"));
+        float best = PlayerPrefs.GetFloat("BestTime");
+        Assert.True(best > 0f);
+        Assert.Equal(Gm.OldStyleFormattedTime(best), Play.Text("BustedTime"));
+        Assert.Equal(best, PlayerPrefs.GetFloat("BestTime_mall"));
+        Assert.Equal(1, Play.Cars.cars["OG"].games);
+        Assert.Single(TableManager.Instance.getSortedList("MALL"));
+    }
+
+    [Fact]
+    public void J14_SecretGarageTileIsAnnouncedAndUnlocksUltra()
+    {
+        Play.Run();
+        Play.God();
+        for (int i = 0; i < 40 && !Play.Cars.isUnlocked("ULTRA"); i++) Play.Do("wait 1");
+        Assert.True(Play.Cars.isUnlocked("ULTRA"));
+        Assert.Equal("ULTRA UNLOCKED", Play.Text("ItemNameTitle"));
+        Assert.Equal("随机遭遇", Play.Text("SpecialNameTitle"));
+    }
+
+    [Fact]
+    public void J15_TableListsTheRunAndPagesMaps()
+    {
+        Play.Run();
+        Play.Die();
+        Play.Title(Play.Dir);
+        Play.Do("click TableButton", "frames 2", "wait 0.5");
+        Assert.Equal("table", Play.Scene);
+        Assert.Equal("MALL", Play.Text("MapText"));
+        Assert.Contains("OG", Play.Text("CarText"));
+        Play.Do("click NextMapButton");
+        Assert.Equal("WINTER", Play.Text("MapText"));
+        Assert.DoesNotContain("OG", Play.Text("CarText"));
+        Play.Do("click BackButton", "frames 2");
+        Assert.Equal(GameManager.MenuPhase.Title, Gm.menuPhase);
+    }
+
+    [Fact]
+    public void J16_SubmitAfterGameOverRestartsAtOnce()
+    {
+        Play.Run();
+        Play.Die();
+        Play.Do("press Submit", "frames 2");
+        Assert.Equal("game", Play.Scene);
+        Assert.True(Gm.isGameStarted());
+        Assert.False(Gm.isGameOver());
+        Play.Do("click PauseButton", "click TitleButton", "frames 2");
+        Assert.Equal(GameManager.MenuPhase.Title, Gm.menuPhase);
+        Assert.True(Gm.mainMenu.activeSelf);
+    }
+
+    [Fact]
+    public void J17_ShopPurchaseIsUnpaid()
+    {
+        Play.Title();
+        Play.Do("click ShopButton", "frames 2");
+        Assert.Equal("shop", Play.Scene);
+        Play.Do("click BuyUnlockEverythingButton", "click RestoreButton");
+        Assert.Equal(1, Play.Cars.unlockedCount());
+        Assert.False(Play.Cars.isUnlockEverythingPurchased());
+        Play.Do("click BackButton", "frames 2", "click CarsButton", "click NextCarButton");
+        Assert.Contains("SURVIVE 20 SECONDS", Play.Text("CarSpecs"));
+    }
+
+    [Fact]
+    public void J18_OptionsToggleMusicAndVideoFX()
+    {
+        Play.Title();
+        Play.Do("click OptionsButton");
+        Assert.Equal(GameManager.MenuPhase.Options, Gm.menuPhase);
+        Play.Do("click MusicButton");
+        Assert.Equal(0f, SoundManager.Instance.musicSource.volume);
+        Assert.Equal(0, PlayerPrefs.GetInt("MusicVolStep"));
+        Play.Do("click VideoFXButton");
+        Assert.Equal(0, PlayerPrefs.GetInt("VideoFX"));
+        Assert.False(Gm.mainCam.GetComponent<SleekRender.SleekRenderPostProcess>().enabled);
+        Play.Do("click SoundButton");
+        Assert.Equal(0f, AudioListener.volume);
+    }
+
+    [Fact]
+    public void J19_CameraFollowsThePlayerAndTurnsLandscape()
+    {
+        Play.Run();
+        Play.God();
+        Play.Do("wait 2");
+        Vector3 d = Gm.cameraRig.transform.position - Gm.player.position;
+        Assert.True(d.magnitude < 2f);
+        Screen.SetResolution(1920, 1080, true);
+        Play.Do("frames 2");
+        Assert.False(Play.Cars.isPortrait());
+        Assert.Equal(28, Gm.topLeftRows[0].fontSize);
+    }
+
+    [Fact]
+    public void J20_HandbrakeLeavesSkidmarks()
+    {
+        Play.Run();
+        Play.God();
+        Play.Do("hold Handbrake", "wait 0.5");
+        Assert.True(GameObject.Find("skidmark_0").activeSelf);
+    }
+
+    [Fact]
+    public void J21_GhostReplaysThePreviousRun()
+    {
+        Play.Run();
+        Play.Do("touch right", "wait 1", "touch none");
+        Play.Die();
+        Play.Do("press Submit", "frames 2", "wait 1");
+        Transform ghost = GameObject.Find("GhostCar").transform;
+        Assert.True(ghost.position.y > -1f);
+        Assert.True(ghost.position.x > 0.5f);
+    }
+
+    [Fact]
+    public void J22_DrivingThroughADisplayStandKnocksItOver()
+    {
+        Play.Run();
+        TriggerDisappear stand = Play.Drive<TriggerDisappear>();
+        Gm.player.gameObject.layer = 9;
+        Gm.player.position = stand.transform.position - Gm.player.forward * 3f;
+        Play.Do("wait 0.3");
+        Assert.False(stand.gameObject.activeSelf);
+        GameObject flash = GameObject.Find("flash(Clone)");
+        Assert.NotNull(flash);
+        Play.Do("wait 0.6");
+        Assert.False(flash.activeSelf);
+    }
+
+    [Fact]
+    public void J23_PropsAnimateOnlyWhileTheGameRuns()
+    {
+        Play.Run();
+        Transform fan = Play.Drive<AnimRotator>().transform;
+        Play.Do("click PauseButton");
+        Quaternion r = fan.rotation;
+        Play.Do("wait 0.5");
+        Assert.Equal(r, fan.rotation);
+        Play.Do("click ResumeButton", "wait 0.5");
+        Assert.NotEqual(r, fan.rotation);
+    }
+
+    [Fact]
+    public void J24_SevenTapsInTheCornerEnterDeveloperMode()
+    {
+        Play.Title();
+        for (int i = 0; i < 7; i++)
+        {
+            Input.SetMouse(new Vector3(10f, Screen.height - 10f, 0f), true);
+            Play.Do("frames 1");
+            Input.SetMouse(Vector3.zero, false);
+            Play.Do("frames 1");
+        }
+        Assert.Equal("specialLocation", SoundManager.Instance.announcerSource.clip.name);
+        Play.Do("click CarsButton", "click StartButton");
+        Assert.Equal(2, CarManager.Instance.specialTileRate);
+    }
+}
