@@ -38,12 +38,11 @@ public class Jobs
     [Fact]
     public void J03_SubmitOpensCarsCancelStepsBackThenExits()
     {
-        // A frame after each press: the host's "press" releases without one, so a second press would go unseen.
         Play.Title();
-        Play.Do("press Submit", "frames 1");
+        Play.Do("press Submit");
         Assert.True(Gm.carsMenu.activeSelf);
         Assert.Equal(GameManager.MenuPhase.Car, Gm.menuPhase);
-        Play.Do("press Cancel", "frames 1");
+        Play.Do("press Cancel");
         Assert.True(Gm.mainMenu.activeSelf);
         Assert.False(Gm.carsMenu.activeSelf);
         Play.Do("press Cancel", "frames 2");
