@@ -20,10 +20,6 @@ namespace DG.Tweening
 
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
 
-    public delegate T DOGetter<out T>();
-    public delegate void DOSetter<in T>(T pNewValue);
-    public delegate void TweenCallback();
-
     public static class DOTween
     {
         static readonly List<Tween> tweens = new List<Tween>();
@@ -38,10 +34,10 @@ namespace DG.Tweening
         {
         }
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        public static Tween To(Func<float> getter, Action<float> setter, float endValue, float duration)
         {
             float s = 0f;
-            return new Tweener(setter.Target as Object, duration, () => s = getter(), f => setter(s + (endValue - s) * f));
+            return new Tween(setter.Target as Object, duration, () => s = getter(), f => setter(s + (endValue - s) * f));
         }
 
         internal static void Add(Tween t)
@@ -59,17 +55,26 @@ namespace DG.Tweening
         }
     }
 
-    public abstract class Tween
+    public class Tween
     {
         internal Object target;
         internal float duration, pos;
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease;
-        internal TweenCallback onComplete;
+        internal Action onComplete;
         internal bool autoKill = true, unscaled, playing = true, backwards, started, killed;
         internal Action init;
         internal Action<float> set;
+
+        internal Tween(Object target, float duration, Action init, Action<float> set)
+        {
+            this.target = target;
+            this.duration = duration;
+            this.init = init;
+            this.set = set;
+            DOTween.Add(this);
+        }
 
         internal bool AtEnd => loops > 0 && pos >= duration * loops;
 
@@ -104,11 +109,6 @@ namespace DG.Tweening
 
         internal void Complete()
         {
-            if (!started)
-            {
-                started = true;
-                init();
-            }
             pos = duration * loops;
             playing = false;
             Apply();
@@ -206,53 +206,41 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
-    {
-        internal Tweener(Object target, float duration, Action init, Action<float> set)
-        {
-            this.target = target;
-            this.duration = duration;
-            this.init = init;
-            this.set = set;
-            DOTween.Add(this);
-        }
-    }
-
     public static class ShortcutExtensions
     {
-        static Tweener Float(Object target, Func<float> get, Action<float> set, float end, float duration)
+        static Tween Float(Object target, Func<float> get, Action<float> set, float end, float duration)
         {
             float s = 0f;
-            return new Tweener(target, duration, () => s = get(), f => set(s + (end - s) * f));
+            return new Tween(target, duration, () => s = get(), f => set(s + (end - s) * f));
         }
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tween DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return Float(target, () => target.localPosition.x, x => { Vector3 p = target.localPosition; p.x = x; target.localPosition = p; }, endValue, duration);
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tween DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return Float(target, () => target.localPosition.y, y => { Vector3 p = target.localPosition; p.y = y; target.localPosition = p; }, endValue, duration);
         }
 
-        public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tween DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return Float(target, () => target.localPosition.z, z => { Vector3 p = target.localPosition; p.z = z; target.localPosition = p; }, endValue, duration);
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        public static Tween DOScale(this Transform target, float endValue, float duration)
         {
             Vector3 s = Vector3.zero;
             Vector3 end = new Vector3(endValue, endValue, endValue);
-            return new Tweener(target, duration, () => s = target.localScale, f => target.localScale = s + (end - s) * f);
+            return new Tween(target, duration, () => s = target.localScale, f => target.localScale = s + (end - s) * f);
         }
 
         // Fast: each Euler angle turns the short way (never a full turn).
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tween DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
         {
             Vector3 s = Vector3.zero, c = Vector3.zero;
-            return new Tweener(target, duration, () =>
+            return new Tween(target, duration, () =>
             {
                 s = target.localEulerAngles;
                 c = endValue - s;
@@ -266,42 +254,42 @@ namespace DG.Tweening
             return a > 180f ? a - 360f : a < -180f ? a + 360f : a;
         }
 
-        public static Tweener DOColor(this Material target, Color endValue, float duration)
+        public static Tween DOColor(this Material target, Color endValue, float duration)
         {
             Color s = endValue;
-            return new Tweener(target, duration, () => s = target.color, f => target.color = new Color(
+            return new Tween(target, duration, () => s = target.color, f => target.color = new Color(
                 s.r + (endValue.r - s.r) * f, s.g + (endValue.g - s.g) * f, s.b + (endValue.b - s.b) * f, s.a + (endValue.a - s.a) * f));
         }
     }
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        public static Tween SetEase(this Tween t, Ease ease)
         {
             t.ease = ease;
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
+        public static Tween SetLoops(this Tween t, int loops, LoopType loopType)
         {
             t.loops = loops < 0 ? -1 : loops == 0 ? 1 : loops;
             t.loopType = loopType;
             return t;
         }
 
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        public static Tween OnComplete(this Tween t, Action action)
         {
             t.onComplete = action;
             return t;
         }
 
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
+        public static Tween SetAutoKill(this Tween t, bool autoKillOnCompletion)
         {
             t.autoKill = autoKillOnCompletion;
             return t;
         }
 
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
+        public static Tween SetUpdate(this Tween t, bool isIndependentUpdate)
         {
             t.unscaled = isIndependentUpdate;
             return t;
@@ -311,7 +299,7 @@ namespace DG.Tweening
     // A null or killed tween is ignored, as DOTween does.
     public static class TweenExtensions
     {
-        public static T Pause<T>(this T t) where T : Tween
+        public static Tween Pause(this Tween t)
         {
             if (t != null)
             {
@@ -320,7 +308,7 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T Play<T>(this T t) where T : Tween
+        public static Tween Play(this Tween t)
         {
             if (t != null)
             {
@@ -347,7 +335,7 @@ namespace DG.Tweening
             }
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true)
+        public static void Rewind(this Tween t, bool includeDelay)
         {
             if (t == null || t.killed)
             {
@@ -361,17 +349,12 @@ namespace DG.Tweening
             }
         }
 
-        public static void Kill(this Tween t, bool complete = false)
+        public static void Kill(this Tween t, bool complete)
         {
-            if (t == null || t.killed)
+            if (t != null)
             {
-                return;
+                t.killed = true;
             }
-            if (complete && t.loops > 0)
-            {
-                t.Complete();
-            }
-            t.killed = true;
         }
     }
 }

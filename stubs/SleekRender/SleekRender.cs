@@ -8,7 +8,7 @@ namespace SleekRender
         public SleekRenderSettings settings;
     }
 
-    public class SleekRenderSettings : ScriptableObject
+    public class SleekRenderSettings : Object
     {
         public bool vignetteEnabled;
     }

@@ -14,7 +14,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
+        public float volume = 1f, pitch;
         public bool ignoreListenerVolume;
         bool playing, paused;
 

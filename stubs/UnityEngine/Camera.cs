@@ -7,7 +7,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
 
-        // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
         {
             get

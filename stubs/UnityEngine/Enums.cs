@@ -3,16 +3,16 @@ namespace UnityEngine
 {
     public enum KeyCode { Backspace, B, G, H, J, N, O, P, Q, U, Y, UpArrow, DownArrow, RightArrow, LeftArrow }
 
-    public enum TouchPhase { Began, Moved, Stationary }
+    public enum TouchPhase { Began, Stationary }
 
     public enum Space { World, Self }
 
-    public enum ForceMode { Force, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public enum TextAnchor { UpperLeft }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On }
+    public enum ShadowCastingMode { Off }
 }

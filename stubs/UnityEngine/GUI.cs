@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class GUIStyleState
     {
-        public Color textColor = Color.black;
+        public Color textColor;
     }
 
     public class GUIStyle

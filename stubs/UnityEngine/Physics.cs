@@ -7,8 +7,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool useGravity = true, isKinematic;
-        public float mass = 1f;
-        Vector3 accel, movePos;
+        Vector3 movePos;
         Quaternion moveRot;
         bool moveP, moveR;
 
@@ -29,20 +28,13 @@ namespace UnityEngine
             moveR = true;
         }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (mode == ForceMode.VelocityChange)
-            {
-                velocity += force;
-            }
-            else
-            {
-                accel += force / mass;
-            }
+            velocity += force;
         }
 
         // The push falls off linearly to nothing at explosionRadius; upwardsModifier lowers the apparent centre.
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
             Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
             float dist = d.magnitude;
@@ -62,7 +54,6 @@ namespace UnityEngine
                 {
                     velocity.y -= 9.81f * dt;
                 }
-                velocity += accel * dt;
                 Vector3 p = t.position, n = p + velocity * dt;
                 if (n.y < 0f && p.y >= -1f)
                 {
@@ -74,7 +65,6 @@ namespace UnityEngine
                 }
                 t.position = n;
             }
-            accel = Vector3.zero;
             if (moveP)
             {
                 t.position = movePos;
@@ -89,71 +79,28 @@ namespace UnityEngine
 
     public class Collider : Component
     {
-        public bool enabled = true;
         public bool isTrigger;
 
         public Collider()
         {
             Physics.colliders.Add(this);
         }
-
-        internal virtual Vector3 Center { get { return Vector3.zero; } }
-
-        internal virtual Vector3 Size { get { return Vector3.one; } }
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
-
-        internal override Vector3 Center { get { return center; } }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 center;
         public Vector3 size = Vector3.one;
-
-        internal override Vector3 Center { get { return center; } }
-
-        internal override Vector3 Size { get { return size; } }
-    }
-
-    // Treated as a box around the capsule; direction 0/1/2 = local X/Y/Z.
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2f;
-        public int direction = 1;
-
-        internal override Vector3 Center { get { return center; } }
-
-        internal override Vector3 Size
-        {
-            get
-            {
-                float d = 2f * radius, h = height > d ? height : d;
-                return new Vector3(direction == 0 ? h : d, direction == 1 ? h : d, direction == 2 ? h : d);
-            }
-        }
-    }
-
-    // Treated as a box of the given size.
-    public class MeshCollider : Collider
-    {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-
-        internal override Vector3 Center { get { return center; } }
-
-        internal override Vector3 Size { get { return size; } }
     }
 
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
     }
 
     public static class Physics
@@ -202,7 +149,7 @@ namespace UnityEngine
             List<Shape> all = new List<Shape>();
             foreach (Collider c in colliders)
             {
-                if (c.enabled && Live(c) && c.gameObject.layer != 15)
+                if (Live(c) && c.gameObject.layer != 15)
                 {
                     all.Add(Make(c));
                 }
@@ -259,7 +206,7 @@ namespace UnityEngine
 
         static Collision Hit(Shape s)
         {
-            return new Collision { gameObject = (object)s.rb != null ? s.rb.gameObject : s.c.gameObject, collider = s.c };
+            return new Collision { gameObject = (object)s.rb != null ? s.rb.gameObject : s.c.gameObject };
         }
 
         // To the collider's object and to its rigidbody's object, if still there.
@@ -281,7 +228,7 @@ namespace UnityEngine
             List<Collider> l = new List<Collider>();
             foreach (Collider c in colliders)
             {
-                if (((1 << c.gameObject.layer) & layerMask) != 0 && c.enabled && Live(c) && Overlap(s, Make(c)))
+                if (((1 << c.gameObject.layer) & layerMask) != 0 && Live(c) && Overlap(s, Make(c)))
                 {
                     l.Add(c);
                 }
@@ -294,7 +241,8 @@ namespace UnityEngine
             Transform t = c.transform;
             Vector3 s = t.lossy;
             float sx = System.Math.Abs(s.x), sy = System.Math.Abs(s.y), sz = System.Math.Abs(s.z);
-            Shape h = new Shape { c = c, p = t.TransformPoint(c.Center) };
+            BoxCollider box = c as BoxCollider;
+            Shape h = new Shape { c = c, p = t.TransformPoint(box != null ? box.center : Vector3.zero) };
             for (Transform u = t; (object)u != null && (object)h.rb == null; u = u.parent)
             {
                 h.rb = u.gameObject.GetComponent<Rigidbody>();
@@ -305,7 +253,7 @@ namespace UnityEngine
                 return h;
             }
             Quaternion q = t.rotation;
-            Vector3 z = c.Size;
+            Vector3 z = box != null ? box.size : Vector3.one;
             h.ax = new[] { q * Vector3.right, q * Vector3.up, q * Vector3.forward };
             h.e = new[] { System.Math.Abs(z.x) * sx / 2f, System.Math.Abs(z.y) * sy / 2f, System.Math.Abs(z.z) * sz / 2f };
             h.bound = new Vector3(h.e[0], h.e[1], h.e[2]).magnitude;

@@ -12,7 +12,6 @@ namespace UnityEngine.Purchasing
             Engine.onReset += paid.Clear;
         }
 
-        // For tests only.
         public static void SetPaid(string productId, bool isPaid)
         {
             if (isPaid)

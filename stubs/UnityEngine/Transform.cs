@@ -39,9 +39,7 @@ namespace UnityEngine
 
         public Vector3 up { get { return rotation * Vector3.up; } }
 
-        public Transform parent { get { return par; } set { SetParent(value); } }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
+        public Transform parent { get { return par; } set { SetParent(value, true); } }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {

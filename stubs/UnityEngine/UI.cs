@@ -40,9 +40,7 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        float v;
-
-        public float value { get { return v; } set { v = Mathf.Clamp01(value); } }
+        public float value;
     }
 
     public class Button : Behaviour
