@@ -19,6 +19,9 @@ public class Jobs
         Assert.True(Gm.mainMenu.activeSelf);
         Assert.NotNull(GeneralManager.Instance);
         Assert.NotNull(TableManager.Instance);
+        Play.Boot(Play.Dir);
+        Play.Do("frames 3");
+        Assert.Equal("game", Play.Scene);
     }
 
     [Fact]
@@ -41,10 +44,13 @@ public class Jobs
         Play.Title();
         Play.Do("press Submit");
         Assert.True(Gm.carsMenu.activeSelf);
+        Play.Do("click NextButton", "press Cancel");
         Assert.Equal(GameManager.MenuPhase.Car, Gm.menuPhase);
         Play.Do("press Cancel");
         Assert.True(Gm.mainMenu.activeSelf);
         Assert.False(Gm.carsMenu.activeSelf);
+        Play.Do("click OptionsButton", "press Cancel");
+        Assert.True(Gm.mainMenu.activeSelf);
         Play.Do("press Cancel", "frames 2");
         Assert.Equal("exit", Play.Scene);
         Assert.True(Engine.quitRequested);
@@ -64,12 +70,20 @@ public class Jobs
         Assert.Equal("honk", SoundManager.Instance.sfxAltSource.clip.name);
         Assert.Equal(new Color(1f, 0.35f, 0f, 1f), GameObject.Find("CarSpecs").GetComponent<UnityEngine.UI.Text>().color);
         Assert.NotEqual(Vector3.one, GameObject.Find("CarPreview").transform.localScale);
+        Play.Do("click NextButton");
+        Assert.Equal(GameManager.MenuPhase.Car, Gm.menuPhase);
     }
 
     [Fact]
-    public void J05_HoldingRightSteersRightAndTiltsTyres()
+    public void J05_TurboSteeringTyreTiltAndHandbrake()
     {
         Play.Run();
+        Play.Do("wait 1");
+        Rigidbody rb = Gm.player.GetComponent<Rigidbody>();
+        float v = rb.velocity.magnitude;
+        Gm.GiveSpeedBoost(1f);
+        Play.Do("wait 0.3");
+        Assert.True(rb.velocity.magnitude > v * 1.2f);
         Play.Do("touch right", "wait 0.5");
         float yaw = Gm.player.eulerAngles.y;
         Assert.InRange(yaw, 10f, 180f);
@@ -120,9 +134,12 @@ public class Jobs
         Assert.Contains("*" + item + "*", Play.Text("ItemText"));
         Assert.StartsWith("0:1.", Play.Text("TimeText"));
         Assert.Equal("0", Play.Text("CrashesText"));
+        Assert.NotEqual("0", Play.Text("DistanceText"));
+        Assert.InRange(Play.Find<StarBar>().mySlider.value, 0.03f, 0.1f);
         Play.God();
         Play.Do("wait 29.2");
         Assert.Equal("30 SEC!", Play.Text("TimeStepTitle"));
+        Assert.NotNull(GameObject.Find("explosionLarge(Clone)"));
     }
 
     [Fact]
@@ -131,33 +148,45 @@ public class Jobs
         Play.Run();
         Play.God();
         Play.Do("wait 2");
-        Assert.True(Gm.activeEnemies.FindAll(c => c.activeInHierarchy).Count >= 2);
+        Assert.Equal(3, Engine.SceneObjects().FindAll(c => c.name.StartsWith("ENEMY_") && c.activeInHierarchy).Count);
         GameObject cop = Gm.activeEnemies.Find(c => c.activeInHierarchy);
         Vector3 v = cop.GetComponent<Rigidbody>().velocity;
         Assert.True(v.magnitude > 5f);
         Assert.True(Vector3.Dot(v, Gm.player.position - cop.transform.position) > 0f);
+        for (int i = 0; i < 11; i++) Gm.CarCrash();
+        Play.Do("wait 1");
+        Assert.NotNull(GameObject.Find("SWAT_0"));
+        Play.Do("wait 73");
+        Assert.NotNull(GameObject.Find("cop(Clone)"));
     }
 
     [Fact]
-    public void J10_BombWrecksNearbyCopsAndCountsCrashes()
+    public void J10_BombWrecksNearbyCopsAndPropsCountsAndShakes()
     {
         Play.Title();
         Play.PickItem("炸弹");
         Play.Do("click StartWithItemButton");
         Play.God();
-        Play.Do("wait 2.5", "click ItemButton", "frames 2");
+        Play.Do("wait 2.5");
+        GameObject prop = Engine.SceneObjects().Find(g => g.activeInHierarchy && g.layer == 12 && (g.transform.position - Gm.player.position).magnitude < 20f);
+        Play.Do("click ItemButton", "frames 2");
         Assert.True(int.Parse(Play.Text("CrashesText")) >= 1);
         Assert.Null(GameObject.Find("FirstEnemy"));
         Assert.NotNull(GameObject.Find("explosionLarge(Clone)"));
+        Assert.NotEqual(Vector3.zero, Gm.cameraShake.transform.localPosition);
+        Play.Do("wait 0.5");
+        Assert.False(prop.activeSelf);
     }
 
     [Fact]
-    public void J11_DrivingIntoAnItemPicksItAndTheButtonUsesIt()
+    public void J11_WreckedCopDropsAnItemThePlayerPicksAndUses()
     {
         Play.Run();
         Play.God();
         Play.Do("frames 2");
-        Gm.SpawnItem(Gm.player.position + Gm.player.forward * 12f);
+        GameObject cop = GameObject.Find("FirstEnemy");
+        cop.transform.position = Gm.player.position + Gm.player.forward * 12f;
+        cop.GetComponent<MyCollision>().ClearKill(true);
         Play.Do("wait 1.5");
         Assert.True(Gm.isItemPicked());
         string name = Play.Text("ItemPickedName");
@@ -174,6 +203,7 @@ public class Jobs
         Play.Do("click PauseButton");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Gm.pauseMenu.activeSelf);
+        Assert.False(SoundManager.Instance.musicSource.isPlaying);
         Play.Do("press Cancel");
         Assert.Equal(GameManager.MenuPhase.Game, Gm.menuPhase);
         Assert.Equal(1f, Time.timeScale);
@@ -187,18 +217,22 @@ public class Jobs
     public void J13_GameOverShowsBustedScreenAndKeepsRecords()
     {
         Play.Run();
+        Gm.CarCrash();
         Play.Die();
         Assert.Equal("爆炸", Play.Text("BustedTitle"));
         float best = PlayerPrefs.GetFloat("BestTime");
         Assert.True(best > 0f);
-        Assert.Equal(Gm.OldStyleFormattedTime(best), Play.Text("BustedTime"));
+        Assert.Equal(MyUtils.floatToTimecodeString(best), Play.Text("BustedTime"));
         Assert.Equal(best, PlayerPrefs.GetFloat("BestTime_mall"));
+        Assert.True(PlayerPrefs.GetFloat("BestDist") > 0f);
+        Assert.StartsWith("<color=#FFEE00FF>最远距离 " + PlayerPrefs.GetFloat("BestDist") + " / 记录", Play.Text("BustedDist"));
+        Assert.True(PlayerPrefs.GetInt("BestCrashCount") >= 1);
         Assert.Equal(1, Play.Cars.cars["OG"].games);
         Assert.Single(TableManager.Instance.getSortedList("MALL"));
     }
 
     [Fact]
-    public void J14_SecretGarageTileIsAnnouncedAndUnlocksUltra()
+    public void J14_SecretGarageUnlocksUltraPakocalypseHeavyVan()
     {
         Play.Run();
         Play.God();
@@ -206,6 +240,10 @@ public class Jobs
         Assert.True(Play.Cars.isUnlocked("ULTRA"));
         Assert.Equal("ULTRA UNLOCKED", Play.Text("ItemNameTitle"));
         Assert.Equal("随机遭遇", Play.Text("SpecialNameTitle"));
+        Gm.PerformPakocalypse(1);
+        Play.Do("wait 1.1");
+        Assert.True(Play.Cars.isUnlocked("HEAVY VAN"));
+        Assert.Equal("HEAVY VAN UNLOCKED", Play.Text("ItemNameTitle"));
     }
 
     [Fact]
@@ -226,11 +264,11 @@ public class Jobs
     }
 
     [Fact]
-    public void J16_SubmitAfterGameOverRestartsAtOnce()
+    public void J16_TouchAfterGameOverRestartsAtOnce()
     {
         Play.Run();
         Play.Die();
-        Play.Do("press Submit", "frames 2");
+        Play.Do("touch left", "frames 2", "touch none");
         Assert.Equal("game", Play.Scene);
         Assert.True(Gm.isGameStarted());
         Assert.False(Gm.isGameOver());
@@ -243,12 +281,16 @@ public class Jobs
     public void J17_ShopPurchaseIsUnpaid()
     {
         Play.Title();
-        Play.Do("click ShopButton", "frames 2");
+        Play.Do("click CarsButton", "frames 1");
+        Assert.StartsWith("no ", Boot.Command("click CarShopButton"));
+        Play.Do("click NextCarButton", "frames 1", "click CarShopButton", "frames 2");
         Assert.Equal("shop", Play.Scene);
         Play.Do("click BuyUnlockEverythingButton", "click RestoreButton");
         Assert.Equal(1, Play.Cars.unlockedCount());
         Assert.False(Play.Cars.isUnlockEverythingPurchased());
-        Play.Do("click BackButton", "frames 2", "click CarsButton", "click NextCarButton");
+        Play.Do("click BackButton", "frames 2");
+        Assert.True(Gm.carsMenu.activeSelf);
+        Play.Do("click NextCarButton");
         Assert.Contains("SURVIVE 20 SECONDS", Play.Text("CarSpecs"));
     }
 
@@ -266,16 +308,22 @@ public class Jobs
         Assert.False(Gm.mainCam.GetComponent<SleekRender.SleekRenderPostProcess>().enabled);
         Play.Do("click SoundButton");
         Assert.Equal(0f, AudioListener.volume);
+        Play.Title(Play.Dir);
+        Assert.Equal(0f, SoundManager.Instance.musicSource.volume);
     }
 
     [Fact]
     public void J19_CameraFollowsThePlayerAndTurnsLandscape()
     {
-        Play.Run();
+        Play.Title();
+        Play.Do("click CarsButton", "frames 1");
+        float zoom = Gm.mainCam.orthographicSize;
+        Play.Do("click StartButton");
         Play.God();
         Play.Do("wait 2");
         Vector3 d = Gm.cameraRig.transform.position - Gm.player.position;
         Assert.True(d.magnitude < 2f);
+        Assert.True(Gm.mainCam.orthographicSize > zoom * 1.5f);
         Screen.SetResolution(1920, 1080, true);
         Play.Do("frames 2");
         Assert.False(Play.Cars.isPortrait());
@@ -283,12 +331,16 @@ public class Jobs
     }
 
     [Fact]
-    public void J20_HandbrakeLeavesSkidmarks()
+    public void J20_HandbrakeLeavesSkidmarksAndSmoke()
     {
         Play.Run();
         Play.God();
         Play.Do("hold Handbrake", "wait 0.5");
+        ParticleSystem smoke = Gm.player.GetComponentsInChildren<ParticleSystem>()[0];
         Assert.True(GameObject.Find("skidmark_0").activeSelf);
+        Assert.True(smoke.enableEmission);
+        Play.Do("release Handbrake", "wait 1");
+        Assert.False(smoke.enableEmission);
     }
 
     [Fact]
@@ -304,18 +356,26 @@ public class Jobs
     }
 
     [Fact]
-    public void J22_DrivingThroughADisplayStandKnocksItOver()
+    public void J22_WinterSnowsStrikesLightningAndPilesKnockOver()
     {
-        Play.Run();
+        Play.Title(null, () => PlayerPrefs.SetFloat("BestTime_winter", 1f));
+        Play.StartStage(1);
+        Assert.Equal("mainCamRoot", GameObject.Find("snow(Clone)").transform.parent.name);
+        Play.God();
+        Salama bolt = Play.Find<Salama>();
+        for (int i = 0; i < 40 && !bolt.lineRenderer.enabled; i++) Play.Do("wait 0.3");
+        Assert.True(bolt.lineRenderer.enabled);
+        Assert.True((bolt.destroyer.position - Gm.player.position).magnitude < 30f);
         TriggerDisappear stand = Play.Drive<TriggerDisappear>();
         Gm.player.gameObject.layer = 9;
         Gm.player.position = stand.transform.position - Gm.player.forward * 3f;
         Play.Do("wait 0.3");
         Assert.False(stand.gameObject.activeSelf);
-        GameObject flash = GameObject.Find("flash(Clone)");
-        Assert.NotNull(flash);
+        Vector3 at = stand.transform.position;
+        System.Predicate<GameObject> flash = g => g.name == "flash(Clone)" && g.activeInHierarchy && (g.transform.position - at).magnitude < 0.1f;
+        Assert.NotNull(Engine.SceneObjects().Find(flash));
         Play.Do("wait 0.6");
-        Assert.False(flash.activeSelf);
+        Assert.Null(Engine.SceneObjects().Find(flash));
     }
 
     [Fact]

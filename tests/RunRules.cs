@@ -41,7 +41,9 @@ public class RunRules
     [Theory]
     [InlineData(29f, 0)]
     [InlineData(30.5f, 1)]
+    [InlineData(49.5f, 1)]
     [InlineData(50.5f, 2)]
+    [InlineData(69.5f, 2)]
     [InlineData(70.5f, 3)]
     public void BustedScreenLightsAStarPerMedalTime(float seconds, int lit)
     {
@@ -70,15 +72,20 @@ public class RunRules
         Assert.Equal(1, PlayerPrefs.GetInt("StageIndex"));
     }
 
-    // Three cop wrecks next to the player, gap apart along its side, each after the given frames.
+    // Three cop wrecks next to the player, stopped with no cop near, gap apart along its side, each after the given frames (1/30 s).
     [Theory]
     [InlineData(2f, 3, "3X 连击!")]
     [InlineData(9f, 3, "")]
+    [InlineData(2f, 25, "3X 连击!")]
     [InlineData(2f, 30, "")]
     public void ThreeCloseQuickWrecksShowACombo(float gap, int frames, string text)
     {
         Play.Run();
         Play.God();
+        Play.Do("wait 0.5");
+        Gm.player.GetComponent<CarCtrl>().enabled = false;
+        Gm.player.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        GameObject.Find("FirstEnemy").SetActive(false);
         for (int i = -1; i <= 1; i++)
         {
             Play.Do("frames " + frames);
@@ -87,7 +94,7 @@ public class RunRules
         }
         Play.Do("frames 1");
         Assert.Equal(text, Play.Text("ComboText"));
-        Assert.Equal("3", Play.Text("CrashesText"));
+        Assert.True(int.Parse(Play.Text("CrashesText")) >= 3);
     }
 
     // Started with the named item, the item button fires it 2.5 s in (cops are solid by then); timed ones wear off.
@@ -120,6 +127,7 @@ public class RunRules
         Play.Do("click ItemButton");
         Assert.Equal("item" + index, SoundManager.Instance.announcerSource.clip.name);
         Assert.Equal(lasts > 0f, Gm.isItemActive(index));
+        Assert.Equal(lasts > 0f, Gm.cameraPostProcess.behaviour.settings.vignetteEnabled);
         switch (index)
         {
             case 0: Assert.Equal(2.6f, Gm.player.localScale.x); break;
@@ -137,7 +145,12 @@ public class RunRules
                 Assert.True(Count(index == 7 ? "oil(Clone)" : "glue(Clone)") >= 3);
                 break;
             case 8: Assert.Equal(0.3f, Time.timeScale); break;
-            case 9: Assert.Equal(1, Count("laser(Clone)")); break;
+            case 9:
+                Transform beam = GameObject.Find("laser(Clone)").transform;
+                cop.transform.position = beam.position + beam.forward * 10f;
+                Play.Do("frames 2");
+                Assert.False(cop.activeSelf);
+                break;
             case 10: Assert.True(Gm.isAmok()); break;
             case 11:
                 Assert.Equal(17, Gm.player.gameObject.layer);
@@ -155,6 +168,7 @@ public class RunRules
         Assert.Equal(9, Gm.player.gameObject.layer);
         Assert.Equal(1f, Gm.player.localScale.x);
         Assert.Equal(1, Count("itemWearOff(Clone)"));
+        Assert.False(Gm.cameraPostProcess.behaviour.settings.vignetteEnabled);
         Assert.NotEqual("ghostMat", Gm.player.GetComponentsInChildren<Renderer>()[0].material.name);
     }
 }

@@ -17,8 +17,11 @@ public class TableRules
     [InlineData(29.9f, 0)]
     [InlineData(30f, 1)]
     [InlineData(50f, 2)]
+    [InlineData(69.9f, 2)]
     [InlineData(70f, 3)]
+    [InlineData(89.9f, 3)]
     [InlineData(90f, 4)]
+    [InlineData(119.9f, 4)]
     [InlineData(120f, 5)]
     public void BestTimeEarnsItsMedal(float best, int medal)
     {
@@ -39,24 +42,27 @@ public class TableRules
         t.AddEntry("MALL", "A", 32f);
         t.AddEntry("MALL", "B", 45f);
         t.AddEntry("MALL", "C", 55f);
+        t.AddEntry("MALL", "D", 125f);
         t.AddEntry("WINTER", "W", 99f);
         for (int i = 0; i < 9; i++) t.AddEntry("MALL", "F" + i, 10f + i);
         OpenTable();
-        Assert.Equal("汽车\n\nC\nA\nB\nF8\nF7\nF6\nF5\nF4\nF3\nF2\n", Play.Text("CarText"));
-        Assert.StartsWith("<color=#FFAA00>1*</color>\n\n0\n2\n1\n0\n", Play.Text("BronzeText"));
+        Assert.Equal("汽车\n\nD\nC\nA\nB\nF8\nF7\nF6\nF5\nF4\nF3\n", Play.Text("CarText"));
+        Assert.StartsWith("<color=#FFAA00>1*</color>\n\n0\n0\n2\n1\n0\n", Play.Text("BronzeText"));
         Assert.EndsWith("\n10\n", Play.Text("RankText"));
-        Assert.StartsWith("最佳\n\n00:55.00\n00:32.00\n", Play.Text("BestText"));
+        Assert.StartsWith("最佳\n\n02:05.00\n00:55.00\n00:32.00\n", Play.Text("BestText"));
     }
 
     [Fact]
-    public void ResetProgressEmptiesTheTable()
+    public void ResetProgressEmptiesTheTableAndLocksCars()
     {
         Play.Title(null, () => PlayerPrefs.SetFloat("BestTime_mall", 95f));
+        Play.Cars.Unlock("MUSCLE");
         Play.Do("click OptionsButton", "click ResetButton", "click OptionsBackButton", "click CarsButton", "click StartButton");
         Play.Die();
         Play.Title(Play.Dir);
         OpenTable();
         Assert.Equal("汽车\n\nOG\n", Play.Text("CarText"));
+        Assert.False(Play.Cars.isUnlocked("MUSCLE"));
     }
 
     // Earlier best times per map (mall, winter, woods) give medals; stage i starts only when unlocked.
