@@ -351,7 +351,7 @@ public static class Stages
         return go;
     }
 
-    // Solid props (re-shown when the tile comes back): big ones play RemoveAnim (12), small ones (11) and debris (14) are randomly left out.
+    // Solid props (re-shown when the tile comes back): big ones play RemoveAnim (12), small ones (11), debris (14) and an ordinary tile's medkit are randomly left out.
     static void Scatter(string big, string small, string debris, int k)
     {
         for (int i = 0; i < 4; i++)
@@ -361,6 +361,10 @@ public static class Stages
             alts.Add(Solid(small, z * 0.6f, x * 0.6f, 11, 1));
             alts.Add(Solid(debris, x * 1.3f, -z * 0.4f, 14, 1.5f));
         }
+        if (k == 0) return;
+        GameObject kit = Box(Prop("medkit", 0, 8 * k, 1), 2);
+        resets.Add(kit);
+        alts.Add(kit);
     }
 
     // A landmark loop: three waypoints around a blinking landmark that unlocks a car.

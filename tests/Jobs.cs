@@ -179,7 +179,7 @@ public class Jobs
     }
 
     [Fact]
-    public void J11_WreckedCopDropsAnItemThePlayerPicksAndUses()
+    public void J11_WreckedCopDropsAnItemThePlayerPicksAndUsesAndATileMedkitHeals()
     {
         Play.Run();
         Play.God();
@@ -194,6 +194,11 @@ public class Jobs
         Play.Do("click ItemButton");
         Assert.False(Gm.isItemPicked());
         Assert.Equal("", Play.Text("ItemText"));
+        GameObject kit = Engine.SceneObjects().Find(g => g.activeInHierarchy && g.name == "medkit");
+        kit.transform.position = Gm.player.position + Gm.player.forward * 8f;
+        Play.Do("wait 1");
+        Assert.Equal(2, Gm.getPlayerHp());
+        Assert.Equal(1, PlayerPrefs.GetInt("MedkitsFound"));
     }
 
     [Fact]
