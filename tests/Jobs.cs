@@ -353,7 +353,7 @@ public class Jobs
     {
         Play.Run();
         Play.Do("touch right", "wait 1", "touch none");
-        Play.Die();
+        Play.Kill();
         Play.Do("press Submit", "frames 2", "wait 1");
         Transform ghost = GameObject.Find("GhostCar").transform;
         Assert.True(ghost.position.y > -1f);
