@@ -16,7 +16,7 @@ public static class Prefabs
 
     public static GameObject[] PlayerCars;
     public static Material[] CarMats;
-    public static GameObject Cop, Swat, Spawners, Item, Pickup, Medkit, ItemWearOff, WreckingBall, BeachBall, Drone;
+    public static GameObject Cop, Swat, Spawners, Item, Pickup, ItemWearOff, WreckingBall, BeachBall, Drone;
     public static GameObject SkidSmoke, Oil, Ghost;
     public static GameObject[] Effects;
     public static Material NaMat, GodMat, GhostMat, SkidMat;
@@ -75,7 +75,6 @@ public static class Prefabs
         targetWBomb = Effect("targetWBomb", 2f);
 
         Item = Pickable("item");
-        Medkit = Pickable("medkit");
         Oil = Puddle("oil");
         glue = Puddle("glue");
         glue.AddComponent<Glue>();
