@@ -171,7 +171,11 @@ public class CarRules
         Assert.Equal("\"MUSCLE\"\n解锁!", Play.Text("UnlockName"));
         Play.Do("press Submit", "frames 2");
         Assert.Equal("MUSCLE", Play.Text("CarName"));
-        Play.Do("click StartButton", "wait 0.5");
+        Assert.Equal(GameManager.MenuPhase.Car, Play.Gm.menuPhase);
+        Play.Do("press Cancel");
+        Assert.False(Play.Gm.carsMenu.activeSelf);
+        Assert.False(Engine.quitRequested);
+        Play.Do("click CarsButton", "click StartButton", "wait 0.5");
         Play.Kill();
         Play.Title(Play.Dir);
         Assert.Equal("MUSCLE(Clone)", Play.Gm.player.name);

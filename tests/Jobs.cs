@@ -132,7 +132,7 @@ public class Jobs
         Play.Do("click StartWithItemButton", "wait 1");
         Assert.Equal(GameManager.MenuPhase.Game, Gm.menuPhase);
         Assert.Contains("*" + item + "*", Play.Text("ItemText"));
-        Assert.StartsWith("0:1.", Play.Text("TimeText"));
+        Assert.Matches(@"^0:1\.\d{3}$", Play.Text("TimeText"));
         Assert.Equal("0", Play.Text("CrashesText"));
         Assert.NotEqual("0", Play.Text("DistanceText"));
         Assert.InRange(Play.Find<StarBar>().mySlider.value, 0.03f, 0.1f);

@@ -70,6 +70,8 @@ public class RunRules
         Assert.Equal("阶段解锁!", Play.Text("UnlockName"));
         Play.Do("press Submit", "frames 2");
         Assert.Equal(1, PlayerPrefs.GetInt("StageIndex"));
+        Assert.True(Gm.carsSubMenu.stagesMenu.activeInHierarchy);
+        Assert.Equal(GameManager.MenuPhase.Stage, Gm.menuPhase);
     }
 
     // Three cop wrecks next to the player, stopped with no cop near, gap apart along its side, each after the given frames (1/30 s).

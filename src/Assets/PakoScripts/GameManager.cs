@@ -318,7 +318,7 @@ public class GameManager : MonoBehaviour {
 		mainCam.gameObject.GetComponent<SleekRender.SleekRenderPostProcess>().enabled = paalla;
 		
 		
-		if (!gameStarted) {
+		if (!gameStarted && !carsPanel) {
 			ChangeMenu(MenuPhase.Title);
 		}
 	}
@@ -666,7 +666,7 @@ public class GameManager : MonoBehaviour {
 		
 		mainMenu.SetActive(status);
 		optionsMenu.SetActive(!status);
-		carsMenu.SetActive(!status);
+		carsMenu.SetActive(false);
 		carsCamera.SetActive(!status);
 		guideMenu.SetActive(!status);
         if (devMode)
@@ -2440,7 +2440,7 @@ public class GameManager : MonoBehaviour {
     public string FormattedTime(float justfloat) {
 		TimeSpan t = TimeSpan.FromSeconds(justfloat);
 		StringBuilder time = new StringBuilder(string.Empty, 8);
-		time.AppendFormat("{0}:{1}.{2}", t.Minutes, t.Seconds, t.Milliseconds);
+		time.AppendFormat("{0}:{1}.{2:000}", t.Minutes, t.Seconds, t.Milliseconds);
 		return time.ToString();
 	}
 
