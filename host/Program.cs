@@ -62,13 +62,23 @@ public static class Boot
                 return Touch(arg);
             case "click":
                 return Click(arg);
+            case "resize":
+                if (w.Length < 3 || !int.TryParse(w[1], out int width) || !int.TryParse(w[2], out int height)) return "usage: resize W H";
+                UnityEngine.Screen.SetResolution(width, height, true);
+                Engine.Frame();
+                return "";
+            case "focus":
+                if (arg != "off" && arg != "on") return "usage: focus off|on";
+                Engine.ApplicationFocus(arg == "on");
+                Engine.Frame();
+                return "";
             case "screen":
                 return ScreenText();
             case "quit":
                 Engine.quitRequested = true;
                 return "";
             default:
-                return "unknown command '" + w[0] + "' (frames, wait, press, hold, release, key, touch, click, screen, quit)";
+                return "unknown command '" + w[0] + "' (frames, wait, press, hold, release, key, touch, click, resize, focus, screen, quit)";
         }
     }
 

@@ -14,8 +14,6 @@ static class Scenes
         SceneManager.Register("shop", Shop);
         SceneManager.Register("exit", () => Build.Add<ExitScene>("ExitScene"));
         SceneManager.Register("table", Table);
-        SceneManager.Register("loading", Loading);
-        SceneManager.Register("waiting", () => Build.Add<Waiting>("Waiting"));
     }
 
     static void Splash()
@@ -83,14 +81,6 @@ static class Scenes
         for (int i = 0; i < names.Length; i++) viewer.columns[i] = Build.Text(names[i], canvas);
         Build.Button("NextMapButton", canvas, viewer.NextMap);
         Build.Button("BackButton", canvas, viewer.GoBack);
-    }
-
-    static void Loading()
-    {
-        Build.Add<LoadingDelay>("LoadingDelay");
-        StarsAnim anim = Build.Add<StarsAnim>("Stars", Canvas());
-        anim.stars = new Image[3];
-        for (int i = 0; i < 3; i++) anim.stars[i] = Build.Add<Image>("Star" + i, anim.transform);
     }
 
     static Transform Canvas()

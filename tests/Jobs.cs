@@ -212,8 +212,7 @@ public class Jobs
         Play.Do("press Cancel");
         Assert.Equal(GameManager.MenuPhase.Game, Gm.menuPhase);
         Assert.Equal(1f, Time.timeScale);
-        Engine.ApplicationFocus(false);
-        Play.Do("frames 1");
+        Play.Do("focus off");
         Assert.True(Gm.isPaused());
         Assert.False(SoundManager.Instance.musicSource.isPlaying);
     }
@@ -329,10 +328,14 @@ public class Jobs
         Vector3 d = Gm.cameraRig.transform.position - Gm.player.position;
         Assert.True(d.magnitude < 2f);
         Assert.True(Gm.mainCam.orthographicSize > zoom * 1.5f);
-        Screen.SetResolution(1920, 1080, true);
-        Play.Do("frames 2");
+        Play.Do("resize 1920 1080", "frames 1");
         Assert.False(Play.Cars.isPortrait());
         Assert.Equal(28, Gm.topLeftRows[0].fontSize);
+        Assert.True(GameObject.Find("LandscapeFrame").activeSelf);
+        Assert.Equal(113f, ((RectTransform)Gm.pauseButton.transform).sizeDelta.x);
+        Play.Do("resize 1080 1920", "frames 1");
+        Assert.Equal(16, Gm.topLeftRows[0].fontSize);
+        Assert.Equal(64f, ((RectTransform)Gm.pauseButton.transform).sizeDelta.x);
     }
 
     [Fact]

@@ -19,7 +19,7 @@ public class RunRules
     [InlineData(3, "desert")]
     [InlineData(4, "carshop")]
     [InlineData(5, "ruins")]
-    public void RunTimeIsTheRecordOfItsStage(int stage, string map)
+    public void RunTimeIsTheRecordOfItsStageAndARestartPlaysOn(int stage, string map)
     {
         Play.Title();
         Play.Do("click ShopButton", "frames 2");
@@ -36,6 +36,8 @@ public class RunRules
         Assert.Equal(best, PlayerPrefs.GetFloat("BestTime_" + map));
         Assert.Equal(best, sum);
         Assert.Equal(best, TableManager.Instance.getHighestScore(PFData.mapNames[stage]));
+        Play.Do("press Submit", "wait 1");
+        Assert.False(Gm.isGameOver());
     }
 
     [Theory]

@@ -75,15 +75,7 @@ namespace UnityEngine
             Time.t += dt;
             Time.level += dt;
             Time.real += step;
-            for (int i = 0, n = live.Count; i < n; i++)
-            {
-                Behaviour b = live[i];
-                if (!b.started && b.running && !b.pending)
-                {
-                    b.started = true;
-                    Call(b, START);
-                }
-            }
+            StartNew();
             fixedAcc += dt;
             while (Time.fixedDeltaTime > 0 && fixedAcc >= Time.fixedDeltaTime - 1e-6)
             {
@@ -91,6 +83,7 @@ namespace UnityEngine
                 Time.deltaTime = Time.fixedDeltaTime;
                 Pass(FIXED);
                 Physics.Simulate(Time.fixedDeltaTime);
+                StartNew();
             }
             Time.deltaTime = dt;
             Pass(UPDATE);
@@ -107,6 +100,20 @@ namespace UnityEngine
             if (SceneManager.next != null) Load();
             Purge();
             Input.EndFrame();
+        }
+
+        // Start before a behaviour's first FixedUpdate or Update, also for one created by another's Start this frame.
+        static void StartNew()
+        {
+            for (int i = 0; i < live.Count; i++)
+            {
+                Behaviour b = live[i];
+                if (!b.started && b.running && !b.pending)
+                {
+                    b.started = true;
+                    Call(b, START);
+                }
+            }
         }
 
         public static void Frames(int n)
