@@ -76,6 +76,7 @@ public static class Prefabs
 
         Item = Pickable("item");
         Oil = Puddle("oil");
+        Oil.AddComponent<Oil>();
         glue = Puddle("glue");
         glue.AddComponent<Glue>();
 

@@ -171,4 +171,20 @@ public class RunRules
         Assert.False(Gm.cameraPostProcess.behaviour.settings.vignetteEnabled);
         Assert.NotEqual("ghostMat", Gm.player.GetComponentsInChildren<Renderer>()[0].material.name);
     }
+
+    // The first cop drives over the oil item's puddles and slides: after 1 s it is away from where it is without oil.
+    [Fact]
+    public void CopsSlideOnTheOilPuddles()
+    {
+        Vector3[] at = new Vector3[2];
+        for (int oil = 0; oil < 2; oil++)
+        {
+            Play.Title();
+            Play.PickItem("油");
+            Play.Do("click StartWithItemButton", "wait 2.5");
+            Play.Do(oil == 1 ? "click ItemButton" : "frames 1", "wait 1");
+            at[oil] = GameObject.Find("FirstEnemy").transform.position;
+        }
+        Assert.True((at[1] - at[0]).magnitude > 1f);
+    }
 }

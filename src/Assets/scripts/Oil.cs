@@ -1,0 +1,10 @@
+// Oil puddle (the oil item's, PoolManager.oil), rebuilt from its callers like Glue: a cop that drives in slides.
+using UnityEngine;
+
+public class Oil : MonoBehaviour {
+	void OnTriggerEnter(Collider other) {
+		if ( other.gameObject.layer == 10 ) {
+			other.gameObject.GetComponent<CopAI>().Sladitus();
+		}
+	}
+}
