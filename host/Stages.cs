@@ -406,10 +406,12 @@ public static class Stages
         return Look(go);
     }
 
+    // A solid prop; the ones that block cars (layers 0 and 12, MyCollision) go ghost while the giant or amok item is on.
     static GameObject Solid(string name, float x, float z, int layer, float size)
     {
         GameObject go = Box(Prop(name, x, z, size / 2, layer), size, false);
         if (layer == 12) go.AddComponent<RemoveAnim>();
+        if (layer == 0 || layer == 12) go.AddComponent<GhostLayer>();
         if (name == "snowman") go.AddComponent<SnowmanCounter>();
         resets.Add(go);
         return go;

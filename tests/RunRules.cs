@@ -98,6 +98,7 @@ public class RunRules
     }
 
     // Started with the named item, the item button fires it 2.5 s in (cops are solid by then); timed ones wear off.
+    // The giant and amok items turn the props that block cars ghost (layer 15) while they last.
     [Theory]
     [InlineData(0, "巨人", 4.65f)]
     [InlineData(1, "空袭", 0f)]
@@ -161,12 +162,14 @@ public class RunRules
             case 14: Assert.True(Count("radar(Clone)") >= 1); break;
             case 15: Assert.True(Count("beam(Clone)") >= 1); break;
         }
+        if (index == 0 || index == 10) Assert.Equal(15, Play.Find<GhostLayer>().gameObject.layer);
         if (lasts <= 0f) return;
         Play.Do("wait " + (lasts + 0.2f).ToString(CultureInfo.InvariantCulture));
         Assert.False(Gm.isItemActive(index));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(9, Gm.player.gameObject.layer);
         Assert.Equal(1f, Gm.player.localScale.x);
+        Assert.NotEqual(15, Play.Find<GhostLayer>().gameObject.layer);
         Assert.Equal(1, Count("itemWearOff(Clone)"));
         Assert.False(Gm.cameraPostProcess.behaviour.settings.vignetteEnabled);
         Assert.NotEqual("ghostMat", Gm.player.GetComponentsInChildren<Renderer>()[0].material.name);
