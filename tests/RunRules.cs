@@ -102,6 +102,7 @@ public class RunRules
     }
 
     // Started with the named item, the item button fires it 2.5 s in (cops are solid by then); timed ones wear off.
+    // The giant and amok items turn the props that block cars ghost (layer 15) while they last.
     [Theory]
     [InlineData(0, "巨人", 4.65f)]
     [InlineData(1, "空袭", 0f)]
@@ -165,14 +166,32 @@ public class RunRules
             case 14: Assert.True(Count("radar(Clone)") >= 1); break;
             case 15: Assert.True(Count("beam(Clone)") >= 1); break;
         }
+        if (index == 0 || index == 10) Assert.Equal(15, Play.Find<GhostLayer>().gameObject.layer);
         if (lasts <= 0f) return;
         Play.Do("wait " + (lasts + 0.2f).ToString(CultureInfo.InvariantCulture));
         Assert.False(Gm.isItemActive(index));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(9, Gm.player.gameObject.layer);
         Assert.Equal(1f, Gm.player.localScale.x);
+        Assert.NotEqual(15, Play.Find<GhostLayer>().gameObject.layer);
         Assert.Equal(1, Count("itemWearOff(Clone)"));
         Assert.False(Gm.cameraPostProcess.behaviour.settings.vignetteEnabled);
         Assert.NotEqual("ghostMat", Gm.player.GetComponentsInChildren<Renderer>()[0].material.name);
+    }
+
+    // The first cop drives over the oil item's puddles and slides: after 1 s it is away from where it is without oil.
+    [Fact]
+    public void CopsSlideOnTheOilPuddles()
+    {
+        Vector3[] at = new Vector3[2];
+        for (int oil = 0; oil < 2; oil++)
+        {
+            Play.Title();
+            Play.PickItem("油");
+            Play.Do("click StartWithItemButton", "wait 2.5");
+            Play.Do(oil == 1 ? "click ItemButton" : "frames 1", "wait 1");
+            at[oil] = GameObject.Find("FirstEnemy").transform.position;
+        }
+        Assert.True((at[1] - at[0]).magnitude > 1f);
     }
 }
