@@ -59,7 +59,7 @@ public static class Boot
                 Engine.Frame();
                 return "";
             case "touch":
-                return Touch(arg);
+                return Touch(arg, w.Length > 2 ? w[2] : null);
             case "click":
                 return Click(arg);
             case "screen":
@@ -72,7 +72,8 @@ public static class Boot
         }
     }
 
-    static string Touch(string side)
+    // A side of the screen, or a touch at screen point X Y (origin bottom-left).
+    static string Touch(string side, string y)
     {
         Vector2 left = new Vector2(UnityEngine.Screen.width * 0.25f, UnityEngine.Screen.height * 0.5f);
         Vector2 right = new Vector2(UnityEngine.Screen.width * 0.75f, UnityEngine.Screen.height * 0.5f);
@@ -82,7 +83,11 @@ public static class Boot
             case "right": Input.SetTouches(right); break;
             case "both": Input.SetTouches(left, right); break;
             case "none": Input.SetTouches(); break;
-            default: return "usage: touch left|right|both|none";
+            default:
+                if (y == null || !float.TryParse(side, NumberStyles.Float, CultureInfo.InvariantCulture, out float px)
+                    || !float.TryParse(y, NumberStyles.Float, CultureInfo.InvariantCulture, out float py)) return "usage: touch left|right|both|none|X Y";
+                Input.SetTouches(new Vector2(px, py));
+                break;
         }
         return "";
     }

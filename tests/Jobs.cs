@@ -400,13 +400,7 @@ public class Jobs
     public void J24_SevenTapsInTheCornerEnterDeveloperMode()
     {
         Play.Title();
-        for (int i = 0; i < 7; i++)
-        {
-            Input.SetMouse(new Vector3(10f, Screen.height - 10f, 0f), true);
-            Play.Do("frames 1");
-            Input.SetMouse(Vector3.zero, false);
-            Play.Do("frames 1");
-        }
+        for (int i = 0; i < 7; i++) Play.Do("touch 10 " + (Screen.height - 10), "frames 1", "touch none", "frames 1");
         Assert.Equal("specialLocation", SoundManager.Instance.announcerSource.clip.name);
         Play.Do("click CarsButton", "click StartButton");
         Assert.Equal(2, CarManager.Instance.specialTileRate);

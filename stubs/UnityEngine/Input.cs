@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Input: the host sets buttons, keys, mouse and touches; not Unity's code.
+// Stand-in for UnityEngine.Input: the host sets buttons, keys and touches; the mouse follows the first touch, as
+// Unity's does on a touch screen; not Unity's code.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,7 +16,6 @@ namespace UnityEngine
         static HashSet<KeyCode> keys = new HashSet<KeyCode>(), lastKeys = new HashSet<KeyCode>();
         static List<Vector2> touches = new List<Vector2>();
         static int lastTouches;
-        static bool mouse, lastMouse;
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -29,7 +29,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
 
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouse && !lastMouse; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && touches.Count > 0 && lastTouches == 0; }
 
         public static Touch GetTouch(int index)
         {
@@ -49,12 +49,10 @@ namespace UnityEngine
             else keys.Remove(k);
         }
 
-        public static void SetTouches(params Vector2[] screenPositions) { touches = new List<Vector2>(screenPositions); }
-
-        public static void SetMouse(Vector3 position, bool button0Held)
+        public static void SetTouches(params Vector2[] screenPositions)
         {
-            mousePosition = position;
-            mouse = button0Held;
+            touches = new List<Vector2>(screenPositions);
+            if (touches.Count > 0) mousePosition = touches[0];
         }
 
         internal static void EndFrame()
@@ -62,7 +60,6 @@ namespace UnityEngine
             lastButtons = new HashSet<string>(buttons);
             lastKeys = new HashSet<KeyCode>(keys);
             lastTouches = touches.Count;
-            lastMouse = mouse;
         }
 
         internal static void Clear()
@@ -70,7 +67,7 @@ namespace UnityEngine
             buttons.Clear();
             keys.Clear();
             touches.Clear();
-            SetMouse(Vector3.zero, false);
+            mousePosition = Vector3.zero;
             EndFrame();
         }
     }
