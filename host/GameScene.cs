@@ -57,9 +57,9 @@ public static class GameScene
 
         GameObject dev = Make.Obj("DevTools");
         dev.AddComponent<DeveloperMode>();
-        dev.AddComponent<FPSDisplay>().enabled = false;
-        dev.AddComponent<DebugScreenSpecs>().enabled = false;
-        dev.AddComponent<ImageCaptureCS>().enabled = false;
+        dev.AddComponent<FPSDisplay>();
+        dev.AddComponent<DebugScreenSpecs>();
+        dev.AddComponent<ImageCaptureCS>();
         DebugCameraZoom zoom = dev.AddComponent<DebugCameraZoom>();
         zoom.myCamera = cam;
         zoom.enabled = false;

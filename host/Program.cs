@@ -124,7 +124,7 @@ public static class Boot
         }
         sb.Append("buttons: ").Append(string.Join(" ", buttons)).Append('\n');
         List<string> gui = Engine.RunOnGUI();
-        if (gui.Count > 0) sb.Append("gui: ").Append(string.Join(" | ", gui)).Append('\n');
+        if (gui.Count > 0) sb.Append("gui: ").Append(string.Join(" | ", gui).Replace("\n", " | ")).Append('\n');
         GameManager gm = GameManager.Instance;
         if (gm != null)
         {

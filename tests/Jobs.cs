@@ -405,4 +405,30 @@ public class Jobs
         Play.Do("click CarsButton", "click StartButton");
         Assert.Equal(2, CarManager.Instance.specialTileRate);
     }
+
+    [Fact]
+    public void J24_ScreenShowsTheFrameRate()
+    {
+        Play.Title();
+        Play.Do("wait 3");
+        Assert.Contains("gui: 33.3 ms (30 fps)", Boot.Command("screen"));
+    }
+
+    [Fact]
+    public void J24_ScreenShowsTheScreenSpecs()
+    {
+        Play.Title();
+        Assert.Contains("1080x1920 | 1080 x 1920 @ 60Hz | Settings: Portrait", Boot.Command("screen"));
+    }
+
+    [Fact]
+    public void J24_BackspaceWritesAShotOfTheScreensSize()
+    {
+        Play.Title();
+        Play.Do("key Backspace");
+        string[] shots = Directory.GetFiles(Path.Combine(Play.Dir, "kuvakaappaukset"), "shot *.png");
+        Assert.Single(shots);
+        byte[] png = File.ReadAllBytes(shots[0]);
+        Assert.Equal(new byte[] { 0, 0, 4, 56, 0, 0, 7, 128 }, png[16..24]);
+    }
 }

@@ -17,7 +17,8 @@ static class Play
     public static GeneralManager Cars { get { return GeneralManager.Instance; } }
     public static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-    // Boots on dir (a fresh folder when null); the splash is built, its Starts run on the next frame.
+    // Boots on dir (a fresh folder when null, also the current folder the capture scripts write in); the splash is
+    // built, its Starts run on the next frame.
     public static void Boot(string dir = null)
     {
         if (root == null)
@@ -26,6 +27,8 @@ static class Play
             if (Directory.Exists(root)) Directory.Delete(root, true);
         }
         Dir = dir ?? Path.Combine(root, (++runs).ToString());
+        Directory.CreateDirectory(Dir);
+        Directory.SetCurrentDirectory(Dir);
         Random.InitState(7);
         global::Boot.Start(Dir);
     }
