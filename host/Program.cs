@@ -8,18 +8,18 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// The start: boots the "splash" scene, then runs the frame loop between typed commands (one a line).
+// The start: boots the "splash" scene (or the one named), then runs the frame loop between typed commands (one a line).
 public static class Boot
 {
     static readonly string[] buttons = { "Submit", "Cancel", "Handbrake" };
 
-    public static void Start(string dataPath)
+    public static void Start(string dataPath, string scene = "splash")
     {
         Engine.Reset(dataPath);
         Prefabs.Create();
         Stages.Create();
         Scenes.Register();
-        SceneManager.LoadScene("splash");
+        SceneManager.LoadScene(scene);
         Engine.Frame();
     }
 
@@ -149,11 +149,11 @@ public static class Boot
 
 static class Program
 {
-    static void Main()
+    static void Main(string[] args)
     {
         string save = Environment.GetEnvironmentVariable("PAKO_SAVE");
         if (string.IsNullOrEmpty(save)) save = "pako-save";
-        Boot.Start(Path.GetFullPath(save));
+        Boot.Start(Path.GetFullPath(save), args.Length > 0 ? args[0] : "splash");
         string line;
         while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
         {

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Scene builders for every scene the code loads by name (Unity's scene files, built in code).
+// Scene builders for every scene the code loads by name (Unity's scene files, built in code), and the developer
+// scene the host starts by name.
 static class Scenes
 {
     public static void Register()
@@ -16,6 +18,7 @@ static class Scenes
         SceneManager.Register("table", Table);
         SceneManager.Register("loading", Loading);
         SceneManager.Register("waiting", () => Build.Add<Waiting>("Waiting"));
+        SceneManager.Register("developer", Developer);
     }
 
     static void Splash()
@@ -91,6 +94,19 @@ static class Scenes
         StarsAnim anim = Build.Add<StarsAnim>("Stars", Canvas());
         anim.stars = new Image[3];
         for (int i = 0; i < 3; i++) anim.stars[i] = Build.Add<Image>("Star" + i, anim.transform);
+    }
+
+    // The ordinary tiles of the six stages to browse (Selaamo), every frame captured (VideoCaptureCS). A hidden tile's
+    // StagePopulate frees its grid point in StagePooler.current: an idle (inactive) pooler stands for the stage.
+    static void Developer()
+    {
+        List<GameObject> pieces = new List<GameObject>();
+        foreach (GameObject stage in Stages.All) pieces.AddRange(stage.GetComponent<StagePooler>().variousPieces);
+        StagePooler.current = Build.Add<StagePooler>("IdleStage");
+        StagePooler.current.gameObject.SetActive(false);
+        StagePooler.current.takenGridPoints = new List<Vector2>();
+        Build.Add<Selaamo>("Selaamo").variousPieces = pieces.ToArray();
+        Build.Add<VideoCaptureCS>("VideoCapture");
     }
 
     static Transform Canvas()

@@ -431,4 +431,33 @@ public class Jobs
         byte[] png = File.ReadAllBytes(shots[0]);
         Assert.Equal(new byte[] { 0, 0, 4, 56, 0, 0, 7, 128 }, png[16..24]);
     }
+
+    [Fact]
+    public void J24_DeveloperSceneBrowsesAndTurnsTheStageTiles()
+    {
+        Play.Boot(null, "developer");
+        Play.Do("frames 2");
+        Assert.Equal("MALL tile 0(Clone)", Shown().name);
+        Play.Do("key LeftArrow");
+        Assert.Equal("RUINS tile 2(Clone)", Shown().name);
+        Play.Do("key RightArrow", "key RightArrow", "key UpArrow");
+        Assert.Equal("MALL tile 1(Clone)", Shown().name);
+        Assert.Equal(90f, Shown().transform.eulerAngles.y, 1);
+    }
+
+    static GameObject Shown()
+    {
+        return Assert.Single(Engine.SceneObjects().FindAll(g => g.activeInHierarchy && g.name.Contains(" tile ")));
+    }
+
+    [Fact]
+    public void J24_DeveloperSceneCapturesEveryFrame()
+    {
+        Play.Boot(null, "developer");
+        Play.Do("frames 3");
+        string[] shots = Directory.GetFiles(Path.Combine(Play.Dir, "capture_"));
+        System.Array.Sort(shots);
+        Assert.Equal(new[] { "shot 0002.png", "shot 0003.png", "shot 0004.png" }, System.Array.ConvertAll(shots, Path.GetFileName));
+        Assert.Equal(30, Time.captureFramerate);
+    }
 }

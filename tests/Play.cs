@@ -17,9 +17,9 @@ static class Play
     public static GeneralManager Cars { get { return GeneralManager.Instance; } }
     public static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-    // Boots on dir (a fresh folder when null, also the current folder the capture scripts write in); the splash is
-    // built, its Starts run on the next frame.
-    public static void Boot(string dir = null)
+    // Boots on dir (a fresh folder when null, also the current folder the capture scripts write in); the splash (or
+    // the scene named) is built, its Starts run on the next frame.
+    public static void Boot(string dir = null, string scene = "splash")
     {
         if (root == null)
         {
@@ -30,7 +30,7 @@ static class Play
         Directory.CreateDirectory(Dir);
         Directory.SetCurrentDirectory(Dir);
         Random.InitState(7);
-        global::Boot.Start(Dir);
+        global::Boot.Start(Dir, scene);
     }
 
     // Runs typed commands as a player would; a refused command fails the test.
