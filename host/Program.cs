@@ -8,18 +8,18 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// The start: boots the "splash" scene, then runs the frame loop between typed commands (one a line).
+// The start: boots the "splash" scene (or the one named), then runs the frame loop between typed commands (one a line).
 public static class Boot
 {
     static readonly string[] buttons = { "Submit", "Cancel", "Handbrake" };
 
-    public static void Start(string dataPath)
+    public static void Start(string dataPath, string scene = "splash")
     {
         Engine.Reset(dataPath);
         Prefabs.Create();
         Stages.Create();
         Scenes.Register();
-        SceneManager.LoadScene("splash");
+        SceneManager.LoadScene(scene);
         Engine.Frame();
     }
 
@@ -59,7 +59,7 @@ public static class Boot
                 Engine.Frame();
                 return "";
             case "touch":
-                return Touch(arg);
+                return Touch(arg, w.Length > 2 ? w[2] : null);
             case "click":
                 return Click(arg);
             case "resize":
@@ -82,7 +82,8 @@ public static class Boot
         }
     }
 
-    static string Touch(string side)
+    // A side of the screen, or a touch at screen point X Y (origin bottom-left).
+    static string Touch(string side, string y)
     {
         Vector2 left = new Vector2(UnityEngine.Screen.width * 0.25f, UnityEngine.Screen.height * 0.5f);
         Vector2 right = new Vector2(UnityEngine.Screen.width * 0.75f, UnityEngine.Screen.height * 0.5f);
@@ -92,7 +93,11 @@ public static class Boot
             case "right": Input.SetTouches(right); break;
             case "both": Input.SetTouches(left, right); break;
             case "none": Input.SetTouches(); break;
-            default: return "usage: touch left|right|both|none";
+            default:
+                if (y == null || !float.TryParse(side, NumberStyles.Float, CultureInfo.InvariantCulture, out float px)
+                    || !float.TryParse(y, NumberStyles.Float, CultureInfo.InvariantCulture, out float py)) return "usage: touch left|right|both|none|X Y";
+                Input.SetTouches(new Vector2(px, py));
+                break;
         }
         return "";
     }
@@ -129,7 +134,7 @@ public static class Boot
         }
         sb.Append("buttons: ").Append(string.Join(" ", buttons)).Append('\n');
         List<string> gui = Engine.RunOnGUI();
-        if (gui.Count > 0) sb.Append("gui: ").Append(string.Join(" | ", gui)).Append('\n');
+        if (gui.Count > 0) sb.Append("gui: ").Append(string.Join(" | ", gui).Replace("\n", " | ")).Append('\n');
         GameManager gm = GameManager.Instance;
         if (gm != null)
         {
@@ -154,11 +159,11 @@ public static class Boot
 
 static class Program
 {
-    static void Main()
+    static void Main(string[] args)
     {
         string save = Environment.GetEnvironmentVariable("PAKO_SAVE");
         if (string.IsNullOrEmpty(save)) save = "pako-save";
-        Boot.Start(Path.GetFullPath(save));
+        Boot.Start(Path.GetFullPath(save), args.Length > 0 ? args[0] : "splash");
         string line;
         while (!Engine.quitRequested && (line = Console.ReadLine()) != null)
         {

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Scene builders for every scene the code loads by name (Unity's scene files, built in code).
+// Scene builders for every scene the code loads by name (Unity's scene files, built in code), and the developer
+// scene the host starts by name.
 static class Scenes
 {
     public static void Register()
@@ -14,6 +16,7 @@ static class Scenes
         SceneManager.Register("shop", Shop);
         SceneManager.Register("exit", () => Build.Add<ExitScene>("ExitScene"));
         SceneManager.Register("table", Table);
+        SceneManager.Register("developer", Developer);
     }
 
     static void Splash()
@@ -81,6 +84,19 @@ static class Scenes
         for (int i = 0; i < names.Length; i++) viewer.columns[i] = Build.Text(names[i], canvas);
         Build.Button("NextMapButton", canvas, viewer.NextMap);
         Build.Button("BackButton", canvas, viewer.GoBack);
+    }
+
+    // The ordinary tiles of the six stages to browse (Selaamo), every frame captured (VideoCaptureCS). A hidden tile's
+    // StagePopulate frees its grid point in StagePooler.current: an idle (inactive) pooler stands for the stage.
+    static void Developer()
+    {
+        List<GameObject> pieces = new List<GameObject>();
+        foreach (GameObject stage in Stages.All) pieces.AddRange(stage.GetComponent<StagePooler>().variousPieces);
+        StagePooler.current = Build.Add<StagePooler>("IdleStage");
+        StagePooler.current.gameObject.SetActive(false);
+        StagePooler.current.takenGridPoints = new List<Vector2>();
+        Build.Add<Selaamo>("Selaamo").variousPieces = pieces.ToArray();
+        Build.Add<VideoCaptureCS>("VideoCapture");
     }
 
     static Transform Canvas()

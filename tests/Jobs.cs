@@ -403,15 +403,57 @@ public class Jobs
     public void J24_SevenTapsInTheCornerEnterDeveloperMode()
     {
         Play.Title();
-        for (int i = 0; i < 7; i++)
-        {
-            Input.SetMouse(new Vector3(10f, Screen.height - 10f, 0f), true);
-            Play.Do("frames 1");
-            Input.SetMouse(Vector3.zero, false);
-            Play.Do("frames 1");
-        }
+        for (int i = 0; i < 7; i++) Play.Do("touch 10 " + (Screen.height - 10), "frames 1", "touch none", "frames 1");
         Assert.Equal("specialLocation", SoundManager.Instance.announcerSource.clip.name);
         Play.Do("click CarsButton", "click StartButton");
         Assert.Equal(2, CarManager.Instance.specialTileRate);
+    }
+
+    [Fact]
+    public void J24_ScreenShowsTheFrameRateAndTheScreenSpecs()
+    {
+        Play.Title();
+        Play.Do("wait 3");
+        Assert.Contains("gui: 33.3 ms (30 fps) | 1080x1920 | 1080 x 1920 @ 60Hz | Settings: Portrait", Boot.Command("screen"));
+    }
+
+    [Fact]
+    public void J24_BackspaceWritesAShotOfTheScreensSize()
+    {
+        Play.Title();
+        Play.Do("key Backspace");
+        string[] shots = Directory.GetFiles(Path.Combine(Play.Dir, "kuvakaappaukset"), "shot *.png");
+        Assert.Single(shots);
+        byte[] png = File.ReadAllBytes(shots[0]);
+        Assert.Equal(new byte[] { 0, 0, 4, 56, 0, 0, 7, 128 }, png[16..24]);
+    }
+
+    [Fact]
+    public void J24_DeveloperSceneBrowsesAndTurnsTheStageTiles()
+    {
+        Play.Boot(null, "developer");
+        Play.Do("frames 2");
+        Assert.Equal("MALL tile 0(Clone)", Shown().name);
+        Play.Do("key LeftArrow");
+        Assert.Equal("RUINS tile 2(Clone)", Shown().name);
+        Play.Do("key RightArrow", "key RightArrow", "key UpArrow");
+        Assert.Equal("MALL tile 1(Clone)", Shown().name);
+        Assert.Equal(90f, Shown().transform.eulerAngles.y, 1);
+    }
+
+    static GameObject Shown()
+    {
+        return Assert.Single(Engine.SceneObjects().FindAll(g => g.activeInHierarchy && g.name.Contains(" tile ")));
+    }
+
+    [Fact]
+    public void J24_DeveloperSceneCapturesEveryFrame()
+    {
+        Play.Boot(null, "developer");
+        Play.Do("frames 3");
+        string[] shots = Directory.GetFiles(Path.Combine(Play.Dir, "capture_"));
+        System.Array.Sort(shots);
+        Assert.Equal(new[] { "shot 0002.png", "shot 0003.png", "shot 0004.png" }, System.Array.ConvertAll(shots, Path.GetFileName));
+        Assert.Equal(30, Time.captureFramerate);
     }
 }
