@@ -153,10 +153,6 @@ public static class GameScene
         specs.gameObject.AddComponent<DebugCarSpecs>().myText = specs;
         Make.Button("StartButton", c, gm.CarSelectionDone);
         Make.Button("NextButton", c, sub.SwitchMenu);
-        Make.Button("PrevItemButton", c, () => gm.BrowseItems(-1));
-        gm.chosenItemNameText = Make.Text("ChosenItemName", c);
-        Make.Button("NextItemButton", c, () => gm.BrowseItems(1));
-        Make.Button("StartWithItemButton", c, gm.StartWithItem);
         ShopButton("CarShopButton", c, DynamicShopButton.ShopCategory.Car, gm);
         Make.Button("CarsBackButton", c, gm.CarPanelToggle);
 
@@ -180,8 +176,12 @@ public static class GameScene
         Make.Button("ResumeButton", gm.pauseMenu.transform, gm.PauseToggle);
         Make.Button("TitleButton", gm.pauseMenu.transform, gm.BackToTitle);
         gm.rewardMenu = Panel("RewardMenu", canvas);
-        Make.Button("RewardButton", gm.rewardMenu.transform, gm.StartWithItem);
-        Make.Button("NoRewardButton", gm.rewardMenu.transform, gm.GameStart);
+        Transform r = gm.rewardMenu.transform;
+        Make.Button("PrevItemButton", r, () => gm.BrowseItems(-1));
+        gm.chosenItemNameText = Make.Text("ChosenItemName", r);
+        Make.Button("NextItemButton", r, () => gm.BrowseItems(1));
+        Make.Button("RewardButton", r, gm.StartWithItem);
+        Make.Button("NoRewardButton", r, gm.GameStart);
         gm.guideMenu = Panel("GuideMenu", canvas);
         Make.Text("GuideText", gm.guideMenu.transform, "HOLD LEFT OR RIGHT TO STEER");
     }

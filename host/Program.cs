@@ -72,13 +72,18 @@ public static class Boot
                 Engine.ApplicationFocus(arg == "on");
                 Engine.Frame();
                 return "";
+            case "video":
+                if (GameManager.Instance == null) return "no run to reward";
+                GameManager.Instance.OpenRewardPanel();
+                Engine.Frame();
+                return "";
             case "screen":
                 return ScreenText();
             case "quit":
                 Engine.quitRequested = true;
                 return "";
             default:
-                return "unknown command '" + w[0] + "' (frames, wait, press, hold, release, key, touch, click, resize, focus, screen, quit)";
+                return "unknown command '" + w[0] + "' (frames, wait, press, hold, release, key, touch, click, resize, focus, video, screen, quit)";
         }
     }
 

@@ -72,6 +72,11 @@ public class Jobs
         Assert.NotEqual(Vector3.one, GameObject.Find("CarPreview").transform.localScale);
         Play.Do("click NextButton");
         Assert.Equal(GameManager.MenuPhase.Car, Gm.menuPhase);
+        Assert.StartsWith("no ", Boot.Command("click StartWithItemButton"));
+        Play.Do("click PrevCarButton", "click NextButton");
+        for (int i = 0; i < 3; i++) Play.Do("click NextStageButton");
+        Play.Do("click StageStartButton", "click StageBackButton", "click StartButton");
+        Assert.False(Gm.isGameStarted());
     }
 
     [Fact]
@@ -125,11 +130,13 @@ public class Jobs
     [Fact]
     public void J08_StartWithItemShowsItTheClockAndMilestones()
     {
-        Play.Title();
-        Play.Do("click CarsButton", "click NextItemButton");
+        Play.RewardPanel();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(Gm.gameMenu.activeSelf);
+        Play.Do("click NextItemButton");
         string item = Play.Text("ChosenItemName");
         Assert.False(string.IsNullOrEmpty(item));
-        Play.Do("click StartWithItemButton", "wait 1");
+        Play.Do("click RewardButton", "wait 1");
         Assert.Equal(GameManager.MenuPhase.Game, Gm.menuPhase);
         Assert.Contains("*" + item + "*", Play.Text("ItemText"));
         Assert.Matches(@"^0:1\.\d{3}$", Play.Text("TimeText"));
@@ -163,12 +170,11 @@ public class Jobs
     [Fact]
     public void J10_BombWrecksNearbyCopsAndPropsCountsAndShakes()
     {
-        Play.Title();
         Play.PickItem("炸弹");
-        Play.Do("click StartWithItemButton");
+        Play.Do("click RewardButton");
         Play.God();
         Play.Do("wait 2.5");
-        GameObject prop = Engine.SceneObjects().Find(g => g.activeInHierarchy && g.layer == 12 && (g.transform.position - Gm.player.position).magnitude < 20f);
+        GameObject prop = Engine.SceneObjects().Find(g => g.activeInHierarchy && g.layer == 12 && (g.transform.position - Gm.player.position).magnitude < 22f); // the bomb reaches 24 m
         Play.Do("click ItemButton", "frames 2");
         Assert.True(int.Parse(Play.Text("CrashesText")) >= 1);
         Assert.Null(GameObject.Find("FirstEnemy"));

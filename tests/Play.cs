@@ -66,10 +66,19 @@ static class Play
         Do("click StageStartButton");
     }
 
-    // Opens the car panel and picks the start item by its name.
+    // A run ends, a rewarded video is watched to its end (`video`), and the restart opens the reward panel.
+    public static void RewardPanel()
+    {
+        Run();
+        Kill();
+        Do("video", "press Submit", "frames 2");
+        Assert.True(Gm.rewardMenu.activeSelf);
+    }
+
+    // On the reward panel, picks the start item by its name.
     public static void PickItem(string item)
     {
-        Do("click CarsButton");
+        RewardPanel();
         for (int i = 0; i < 17 && Text("ChosenItemName") != item; i++) Do("click NextItemButton");
         Assert.Equal(item, Text("ChosenItemName"));
     }

@@ -122,9 +122,8 @@ public class RunRules
     [InlineData(16, "粘合", 0f)]
     public void ItemButtonFiresTheHeldItem(int index, string item, float lasts)
     {
-        Play.Title();
         Play.PickItem(item);
-        Play.Do("click StartWithItemButton", "wait 2.5");
+        Play.Do("click RewardButton", "wait 2.5");
         if (index != 11) Play.God();
         int cops = Gm.activeEnemies.FindAll(c => c.activeInHierarchy).Count;
         Assert.True(cops > 0);
@@ -179,6 +178,16 @@ public class RunRules
         Assert.NotEqual("ghostMat", Gm.player.GetComponentsInChildren<Renderer>()[0].material.name);
     }
 
+    [Fact]
+    public void RewardPanelWithoutARewardStartsHoldingNothing()
+    {
+        Play.RewardPanel();
+        Play.Do("click NextItemButton", "click NoRewardButton", "wait 1");
+        Assert.Equal(GameManager.MenuPhase.Game, Gm.menuPhase);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("", Play.Text("ItemText"));
+    }
+
     // The first cop drives over the oil item's puddles and slides: after 1 s it is away from where it is without oil.
     [Fact]
     public void CopsSlideOnTheOilPuddles()
@@ -186,9 +195,8 @@ public class RunRules
         Vector3[] at = new Vector3[2];
         for (int oil = 0; oil < 2; oil++)
         {
-            Play.Title();
             Play.PickItem("油");
-            Play.Do("click StartWithItemButton", "wait 2.5");
+            Play.Do("click RewardButton", "wait 2.5");
             Play.Do(oil == 1 ? "click ItemButton" : "frames 1", "wait 1");
             at[oil] = GameObject.Find("FirstEnemy").transform.position;
         }
