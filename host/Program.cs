@@ -151,14 +151,17 @@ public static class Boot
             }
             sb.Append("panels: ").Append(string.Join(", ", panels)).Append('\n');
             sb.Append("phase: ").Append(gm.menuPhase).Append('\n');
-            if (gm.player != null)
-            {
-                Vector3 v = gm.player.position;
-                sb.Append(string.Format(CultureInfo.InvariantCulture, "player: {0:F1} {1:F1} {2:F1}\n", v.x, v.y, v.z));
-            }
+            if (gm.player != null) sb.Append(Position("player", gm.player.position));
+            GameObject ghost = GameObject.Find("GhostCar");
+            if (ghost != null && ghost.transform.position.y > -100f) sb.Append(Position("ghost", ghost.transform.position));
             sb.Append("cops: ").Append(gm.activeEnemies.FindAll(c => c != null && c.activeInHierarchy).Count).Append('\n');
         }
         return sb.ToString().TrimEnd('\n');
+    }
+
+    static string Position(string name, Vector3 v)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "{0}: {1:F1} {2:F1} {3:F1}\n", name, v.x, v.y, v.z);
     }
 }
 

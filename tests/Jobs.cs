@@ -1,4 +1,5 @@
 // One short test for each of the 24 jobs in PLAN.md, played from the start as a player would.
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -361,12 +362,22 @@ public class Jobs
     public void J21_GhostReplaysThePreviousRun()
     {
         Play.Run();
-        Play.Do("touch right", "wait 1", "touch none");
+        List<Vector3> path = new List<Vector3>();
+        Play.Do("touch right");
+        for (int i = 0; i < 75; i++)
+        {
+            Play.Do("frames 1");
+            path.Add(Gm.player.position);
+        }
         Play.Kill();
-        Play.Do("press Submit", "frames 2", "wait 1");
+        Play.Do("touch none", "press Submit", "wait 1");
+        Assert.Matches(@"ghost: -?\d+\.\d -?\d+\.\d -?\d+\.\d", Boot.Command("screen"));
         Transform ghost = GameObject.Find("GhostCar").transform;
-        Assert.True(ghost.position.y > -1f);
+        System.Action onPath = () => Assert.True(path.Exists(p => (p - ghost.position).magnitude < 0.5f), "ghost off run 1's path");
+        onPath();
         Assert.True(ghost.position.x > 0.5f);
+        Play.Kill();
+        onPath();
     }
 
     [Fact]

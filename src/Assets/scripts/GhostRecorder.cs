@@ -9,6 +9,7 @@ public class GhostRecorder : MonoBehaviour {
 
 	void Awake() {
 		transform = GetComponent<Transform>();
+		GeneralManager.Instance.SaveRecord(); // the run recorded last is the ghost of this car's run
 	}
 
 	void FixedUpdate() {
@@ -18,13 +19,7 @@ public class GhostRecorder : MonoBehaviour {
 			GeneralManager.Instance.Recorder(transform.position, transform.rotation);
 			frame++;
 		} else if (frame > 0) {
-			GeneralManager.Instance.SaveRecord();
 			frame = -1;
 		}
-	}
-
-	void OnDisable() {
-		if (frame > 0)
-			GeneralManager.Instance.SaveRecord();
 	}
 }
