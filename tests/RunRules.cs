@@ -178,6 +178,36 @@ public class RunRules
         Assert.NotEqual("ghostMat", Gm.player.GetComponentsInChildren<Renderer>()[0].material.name);
     }
 
+    // SWAT called while the player's car stands still comes from the spawn circle, not from on top of the car.
+    [Fact]
+    public void SwatCalledWhileTheCarStandsStillComesFromAfar()
+    {
+        Play.Run();
+        Play.God();
+        Play.Do("wait 0.5");
+        Gm.player.GetComponent<CarCtrl>().enabled = false;
+        Gm.player.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        for (int i = 0; i < 11; i++) Gm.CarCrash();
+        Play.Do("wait 1");
+        Assert.True((GameObject.Find("SWAT_0").transform.position - Gm.player.position).magnitude > 50f);
+    }
+
+    // A cop beamed up comes back from the pool with gravity, driving on the ground again.
+    [Fact]
+    public void BeamedUpCopComesBackWithGravity()
+    {
+        Play.Run();
+        Play.God();
+        Play.Do("wait 1");
+        GameObject cop = Gm.activeEnemies.Find(c => c.activeInHierarchy && c.name.StartsWith("ENEMY_"));
+        cop.GetComponent<BeamUp>().BeamMeUp();
+        Play.Do("wait 2.1");
+        Assert.False(cop.activeSelf);
+        for (int i = 0; i < 40 && !cop.activeSelf; i++) Play.Do("wait 0.5");
+        Assert.True(cop.activeSelf);
+        Assert.True(cop.GetComponent<Rigidbody>().useGravity);
+    }
+
     [Fact]
     public void RewardPanelWithoutARewardStartsHoldingNothing()
     {

@@ -155,6 +155,7 @@ public class GameManager : MonoBehaviour {
 	};
 	private bool enemyIsClose;
 	private float yVelocity = 0;
+	private float fovVelocity = 0;
 	private float smoothTime = 0.3f;
 	private float wantedOrtho = 22;
 	private float wantedFov = 23.625f;
@@ -224,6 +225,7 @@ public class GameManager : MonoBehaviour {
 	public void Awake () {//without this, the game would never load if you're starting from game-scene
 		if (GeneralManager.Instance == null) {
 			MySceneLoader.LoadLevel(splashscreen);
+			enabled = false;//no Start or Update without the managers, the splash brings them
             return;
         }
      
@@ -1152,7 +1154,7 @@ public class GameManager : MonoBehaviour {
 		
 		if (!mainMenuPhase && Time.timeScale != 0f && (diff > 0.2f || diff < -0.2f) && GeneralManager.Instance.RestartInProgress() == false && awakeDone) {
 			mainCam.orthographicSize = Mathf.SmoothDamp(mainCam.orthographicSize, wantedOrtho, ref yVelocity, smoothTime);
-			mainCam.fieldOfView = Mathf.SmoothDamp(mainCam.fieldOfView, wantedFov, ref yVelocity, smoothTime);
+			mainCam.fieldOfView = Mathf.SmoothDamp(mainCam.fieldOfView, wantedFov, ref fovVelocity, smoothTime);
 		}
 		else {
 			mainCam.orthographicSize = wantedOrtho;
@@ -2771,7 +2773,7 @@ public class GameManager : MonoBehaviour {
 		paalla = status;
 		int qualityIndex = 0;
 		if (paalla)
-			qualityIndex = 1;
+			qualityIndex = maxQuality;
 		QualitySettings.SetQualityLevel(qualityIndex, true);
 		currentQuality = QualitySettings.GetQualityLevel();
 		mainCam.gameObject.GetComponent<SleekRender.SleekRenderPostProcess>().enabled = paalla;

@@ -32,6 +32,7 @@ public class BeamUp : MonoBehaviour
             return;
         beaming = false;
         SetDriving(true);
+        GetComponent<Rigidbody>().useGravity = true;
         gameObject.layer = 10;
     }
 

@@ -20,7 +20,7 @@ public class GhostPlayer : MonoBehaviour {
 
     void FixedUpdate()//use transform, rb.MovePosition/MoveRotation
     {
-		if(GameManager.Instance.isGameStarted() && !GameManager.Instance.isGameOver() || GameManager.Instance.isGameOver() && !GameManager.Instance.isGameStarted() && frame<maxFrames ) {
+		if((GameManager.Instance.isGameStarted() && !GameManager.Instance.isGameOver() || GameManager.Instance.isGameOver() && !GameManager.Instance.isGameStarted()) && frame<maxFrames ) {
 			frameData = GeneralManager.Instance.getSavedRecord(frame);
 			rb.MovePosition(frameData.pos);     //use rigidbody to move
             rb.MoveRotation(frameData.rot);     //use rigidbody to rotate

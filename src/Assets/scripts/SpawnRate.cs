@@ -163,6 +163,7 @@ public class SpawnRate : MonoBehaviour
 
         var player_vel = GameManager.Instance.getPlayerVelocity().normalized * radius;
         player_vel.y = 0f;
+        if (player_vel.sqrMagnitude == 0f) { CircleSpawn(); return; } // standing still: no heading to meet the player from
        
 
         var fixedPos = player.position + player_vel;

@@ -80,6 +80,7 @@ public class SpawnSwat : MonoBehaviour
 
         var fixedPos = player_vel.normalized * radius;
         fixedPos.y = 0;
+        if (fixedPos.sqrMagnitude == 0f) { CircleSpawn(); return; } // standing still: no heading to meet the player from
         var worldPos = player.position + fixedPos;
 
         var myRotation = -fixedPos;
@@ -92,10 +93,10 @@ public class SpawnSwat : MonoBehaviour
         }
         if (Random.value < 0.5f)
         {
-            swatCop.transform.Translate( swatCop.transform.right * 5);
+            swatCop.transform.Translate( swatCop.transform.right * 5, Space.World);
         }else
         {
-            swatCop.transform.Translate(swatCop.transform.right * -5);
+            swatCop.transform.Translate(swatCop.transform.right * -5, Space.World);
         }
        
         swatCop.SetActive(true);

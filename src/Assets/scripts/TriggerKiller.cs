@@ -77,7 +77,8 @@ public class TriggerKiller : MonoBehaviour {
 	      hitpoints = 0;
 	    }
 	     
-	     GameManager.Instance.Explode(0, transform.position);
+	     if (playExplosion)
+	       GameManager.Instance.Explode(0, transform.position);
 	     
 	     if (playExplosion && useHitpoints)
 	     {
@@ -100,6 +101,7 @@ public class TriggerKiller : MonoBehaviour {
 	    
 	    if (stayed < stayTreshold)
 	      return;
+	    stayed = 0.0f;
 	    
 	    if (other.gameObject.layer == 9 || other.gameObject.layer == 10)
 	     {

@@ -22,9 +22,9 @@ public class DebugCarIndex : MonoBehaviour {
             else {
                 myText.fontSize = landscapeSize;
                 }
+            int index = GeneralManager.Instance.getCurrentCarIndex();
+            index = index + 1;
+            myText.text = index + "/" + GeneralManager.Instance.getTotalCarCount();
             }
-        int index = GeneralManager.Instance.getCurrentCarIndex();
-        index = index + 1;
-        myText.text = index + "/" + GeneralManager.Instance.getTotalCarCount();
 	    }
     }

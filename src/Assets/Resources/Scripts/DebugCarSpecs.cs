@@ -23,13 +23,13 @@ public class DebugCarSpecs : MonoBehaviour {
             else {
                 myText.fontSize = landscapeSize;
                 }
-            }
-        myText.text = GeneralManager.Instance.getCurrentCarSpecs();
-        if (!GeneralManager.Instance.isCurrentUnlocked() && GeneralManager.Instance.isLockedClicked()) {
-            myText.color = errorColor;
-            }
-        else {
-            myText.color = Color.white;
+            myText.text = GeneralManager.Instance.getCurrentCarSpecs();
+            if (!GeneralManager.Instance.isCurrentUnlocked() && GeneralManager.Instance.isLockedClicked()) {
+                myText.color = errorColor;
+                }
+            else {
+                myText.color = Color.white;
+                }
             }
         }
     }

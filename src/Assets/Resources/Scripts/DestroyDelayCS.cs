@@ -9,10 +9,11 @@ public class DestroyDelayCS : MonoBehaviour {
         if ( manualTrigger ) {
             return;
             }
+        float wait = delay;
         if ( randomize ) {
-            delay = delay + Random.Range(-delay / 5.0f, delay / 5.0f);
+            wait = delay + Random.Range(-delay / 5.0f, delay / 5.0f);
             }
-	    Invoke("Perform", delay);
+	    Invoke("Perform", wait);
 		}
 
     void OnDisable () {
