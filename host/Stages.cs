@@ -147,7 +147,7 @@ public static class Stages
         p.uniquePieces = new[] { Piece("WOODS cemetery", () =>
         {
             for (int j = 0; j < 5; j++) Solid("gravestone", -16 + 8 * j, 14, 12, 1.5f);
-            for (int j = 0; j < 3; j++) Trig<TriggerDisappear>("cross", -8 + 8 * j, -14, 2);
+            for (int j = 0; j < 3; j++) resets.Add(Trig<TriggerDisappear>("cross", -8 + 8 * j, -14, 2).gameObject);
             GameObject ghost = Asset("ghost");
             GhostAttacker g = ghost.AddComponent<GhostAttacker>();
             g.anim = ghost.AddComponent<Animation>();

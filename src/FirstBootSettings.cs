@@ -8,6 +8,10 @@ public class FirstBootSettings : MonoBehaviour {
 	private int gamesPlayed = 0;
 
 	private void Start () {
+		if(resetSaveData){
+			PlayerPrefs.DeleteAll();
+		}
+
 		if(PlayerPrefs.HasKey("FirstBootDone")){
 			PlayerPrefs.DeleteKey("FirstBootDone");
 		}
@@ -21,10 +25,6 @@ public class FirstBootSettings : MonoBehaviour {
 		}
 		
 		PlayerPrefs.SetInt("CarsMenu", 0);//restart cars from the beginning
-
-		if(resetSaveData){
-			PlayerPrefs.DeleteAll();
-		}
 
 		int bootCount = PlayerPrefs.GetInt("BootCount");
 		if(bootCount < 999){

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -15,6 +17,25 @@ public static class PlayerPrefsSerializer
     public static T Load<T>(string key)
     {
         MemoryStream stream = new MemoryStream(Convert.FromBase64String(PlayerPrefs.GetString(key)));
-        return (T)new BinaryFormatter().Deserialize(stream);
+        return (T)new BinaryFormatter { Binder = new SaveBinder() }.Deserialize(stream);
+    }
+}
+
+// Saves are read back as the save types only: an edited save can't make the formatter build any other type.
+public class SaveBinder : SerializationBinder
+{
+    static readonly HashSet<Type> saveTypes = new HashSet<Type>
+    {
+        typeof(SaveData), typeof(CarData), typeof(Dictionary<string, CarData>), typeof(KeyValuePair<string, CarData>),
+        typeof(TableData), typeof(TableEntry), typeof(List<TableEntry>),
+        typeof(Comparer<>).Assembly.GetType("System.Collections.Generic.GenericEqualityComparer`1").MakeGenericType(typeof(string))
+    };
+
+    public override Type BindToType(string assemblyName, string typeName)
+    {
+        Type type = Type.GetType(typeName + ", " + assemblyName);
+        if (type == null || !saveTypes.Contains(type))
+            throw new SerializationException("Not a save type: " + typeName);
+        return type;
     }
 }

@@ -29,6 +29,21 @@ public class BootRules
         Assert.Equal(1, PlayerPrefs.GetInt("VideoFX"));
     }
 
+    // A carInfo.dat that can't be read: the start goes on with the cars from the copy in the prefs.
+    [Fact]
+    public void UnreadableCarFileStartsFromThePrefsCopy()
+    {
+        Play.Run();
+        Play.Do("wait 1");
+        Play.Kill();
+        float best = Play.Cars.TimeRecord("OG");
+        System.IO.File.WriteAllText(System.IO.Path.Combine(Play.Dir, "carInfo.dat"), "not a save");
+        Play.Title(Play.Dir);
+        Assert.Equal(GameManager.MenuPhase.Title, Play.Gm.menuPhase);
+        Assert.True(best > 0f);
+        Assert.Equal(best, Play.Cars.TimeRecord("OG"));
+    }
+
     [Fact]
     public void RatingOnceStopsTheRatePrompt()
     {

@@ -353,9 +353,12 @@ public class Jobs
         Play.Do("hold Handbrake", "wait 0.5");
         ParticleSystem smoke = Gm.player.GetComponentsInChildren<ParticleSystem>()[0];
         Assert.True(GameObject.Find("skidmark_0").activeSelf);
+        Mesh mesh = GameObject.Find("skidmark_0").GetComponent<MeshFilter>().mesh;
         Assert.True(smoke.enableEmission);
         Play.Do("release Handbrake", "wait 1");
         Assert.False(smoke.enableEmission);
+        Play.Do("wait 2", "hold Handbrake", "wait 0.5");
+        Assert.True(mesh == null, "the reused mark's old mesh is not destroyed");
     }
 
     [Fact]

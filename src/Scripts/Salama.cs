@@ -50,7 +50,7 @@ public class Salama : MonoBehaviour
 
         for (int i = 0; i < count; i++) {
             GameObject newMarker = new GameObject("lightningVertex_" + i);
-            newMarker.transform.position = Vector3.up * edgeLength * i + Vector3.right * UnityEngine.Random.Range(-maxAmplitude, maxAmplitude) + Vector3.forward * UnityEngine.Random.Range(-maxAmplitude, maxAmplitude);
+            newMarker.transform.position = Vector3.up * edgeLength * i + Vector3.right * UnityEngine.Random.Range(-maxAmplitude, maxAmplitude + 1) + Vector3.forward * UnityEngine.Random.Range(-maxAmplitude, maxAmplitude + 1);
 
             if (i == 0) {
                 newMarker.transform.position = this.transform.position;

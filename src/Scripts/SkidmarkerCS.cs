@@ -124,7 +124,7 @@ public class SkidmarkerCS : MonoBehaviour
         mesh.RecalculateNormals();
         mesh.uv = uvs;
         
-        currentMesh.GetComponent<MeshFilter>().mesh.Clear();
+        Destroy(currentMesh.GetComponent<MeshFilter>().mesh);
         currentMesh.GetComponent<MeshFilter>().mesh = mesh;
         currentMesh.SetActive(true);
 

@@ -95,7 +95,7 @@ public class SoundManager : MonoBehaviour {
 
 		musicSource.clip = menuMusic;
 		musicSource.ignoreListenerVolume = true;
-		musicSource.Play();
+		if (!musicSource.isPlaying) { musicSource.Play(); }
 	}
 
 	public void PlayMusic() {

@@ -7,6 +7,7 @@ public class SpawnOnDisable : MonoBehaviour
     public int defaultExplosionSize = 1;
 
     private void OnDisable() {
+        if (GameManager.Instance == null) { return; } // the scene is being torn down: nothing to spawn into
 
         if (useDefaultExplosion) {
             GameManager.Instance.Explode(defaultExplosionSize, transform.position);

@@ -22,14 +22,14 @@ public class DoTweenImageBlink : MonoBehaviour {
 
 		if(treshold<0.1f){
 			treshold=0.1f;
-		} else if(treshold>=duration){
-			treshold=duration-0.1f;
+		} else if(treshold>=endValue-startValue){
+			treshold=endValue-startValue-0.1f;
 		}
 		initValue=startValue;
 
 		DOTween.Init(false,true,LogBehaviour.ErrorsOnly);
 
-		DOTween.To( ()=> startValue , x=> startValue=x, endValue, duration).SetEase(myEase).SetLoops(-1,myLoop).SetUpdate(true);
+		DOTween.To( ()=> startValue , x=> startValue=x, endValue, duration).SetEase(myEase).SetLoops(-1,myLoop).SetUpdate(true).SetLink(gameObject);
 	}
 
 	void Update () {

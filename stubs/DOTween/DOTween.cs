@@ -294,6 +294,13 @@ namespace DG.Tweening
             t.unscaled = isIndependentUpdate;
             return t;
         }
+
+        // Linked to a GameObject: killed when it is destroyed.
+        public static Tween SetLink(this Tween t, GameObject gameObject)
+        {
+            t.target = gameObject;
+            return t;
+        }
     }
 
     // A null or killed tween is ignored, as DOTween does.

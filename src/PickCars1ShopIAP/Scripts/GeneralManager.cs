@@ -45,6 +45,7 @@ public class GeneralManager : MonoBehaviour {
 		} else if (Instance != this) {
 			Debug.Log("<color=#ff8800>Removing extra GM</color>");
 			Destroy (gameObject);
+			return;
 		}
 
 		DontDestroyOnLoad (gameObject);
@@ -498,7 +499,7 @@ public class GeneralManager : MonoBehaviour {
 		//MUSCLE
 		if (getCurrentCarName() == "MUSCLE")
 		{
-			b = "\n\n<color=#BBBBBB>当前状态\n最佳时间: "+TimeRecord("OG")+ " 秒</color>";
+			b = "\n\n<color=#BBBBBB>当前状态\n最佳时间: "+TimeRecord()+ " 秒</color>";
 		}
 		//HEARSE
 		else if (getCurrentCarName() == "HEARSE")
@@ -961,10 +962,20 @@ public class GeneralManager : MonoBehaviour {
 	public void Load (){ 
 		if (File.Exists (Application.persistentDataPath + "/carInfo.dat")) {
 			MyDebug.Log("Previously saved file found.");
-			BinaryFormatter bf = new BinaryFormatter ();
+			BinaryFormatter bf = new BinaryFormatter { Binder = new SaveBinder () };
 			FileStream file = File.Open (Application.persistentDataPath + "/carInfo.dat", FileMode.Open);
-			SaveData data = (SaveData)bf.Deserialize (file);
+			SaveData data = null;
+			try {
+				data = (SaveData)bf.Deserialize (file);
+			} catch (Exception e) {
+				MyDebug.Log("Save file unreadable: " + e.Message);
+			}
 			file.Close ();
+			if (data == null) { //start from the copy in the prefs, or anew
+				CreateCarDataDictionary ();
+				LoadFromPrefs ();
+				return;
+			}
 			
 			cars = data.cars;
 			currentVehicleIndex = data.index;

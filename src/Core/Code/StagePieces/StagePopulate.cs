@@ -139,7 +139,7 @@ public class StagePopulate : MonoBehaviour {
 			if(waitForVisit&&!visited) {
 
 				if(Time.time>waitingEndsAt){
-					waitForVisit = false;
+					visited = true;//waited long enough: culled as a visited tile, and waits again when reused
 				}
 			} else {
 				myPos.x = transform.position.x;
