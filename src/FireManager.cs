@@ -1,4 +1,4 @@
-// Flame projectile pool and fire effects, rebuilt from Flamethrower and Flamer.
+// Flame projectile pool and fire effects for Flamethrower and Flamer.
 using System.Collections.Generic;
 using UnityEngine;
 

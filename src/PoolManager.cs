@@ -1,4 +1,4 @@
-// Effect pool and item prefab holder, rebuilt from its callers: pooled instances keyed by prefab name, kept across loads.
+// Effect pool and item prefab holder: pooled instances keyed by prefab name, kept across loads.
 using System.Collections.Generic;
 using UnityEngine;
 

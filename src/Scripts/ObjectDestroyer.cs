@@ -1,4 +1,4 @@
-// Skid-mark lifetime, rebuilt from SkidPooler: a pooled mark deactivates (never destroyed) a while after it is enabled.
+// Skid-mark lifetime: a pooled mark deactivates (never destroyed) a while after it is enabled.
 using UnityEngine;
 
 public class ObjectDestroyer : MonoBehaviour

@@ -1,4 +1,4 @@
-// Tractor-beam removal of a cop, rebuilt from its callers: the cop stops, rises and is removed (not counted as a crash).
+// Tractor-beam removal of a cop: the cop stops, rises and is removed (not counted as a crash).
 using UnityEngine;
 
 public class BeamUp : MonoBehaviour

@@ -1,4 +1,4 @@
-// Player car controller (counterpart of CopAI), rebuilt from its callers: always drives forward, steered by held touches.
+// Player car controller (counterpart of CopAI): always drives forward, steered by held touches.
 using UnityEngine;
 
 public class CarCtrl : MonoBehaviour

@@ -1,4 +1,4 @@
-// Car collisions and damage for the player (has CarCtrl) and every cop, rebuilt from its callers.
+// Car collisions and damage for the player (has CarCtrl) and every cop.
 using UnityEngine;
 
 public class MyCollision : MonoBehaviour

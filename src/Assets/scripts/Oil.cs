@@ -1,4 +1,4 @@
-// Oil puddle (the oil item's, PoolManager.oil), rebuilt from its callers like Glue: a cop that drives in slides.
+// Oil puddle (the oil item's, PoolManager.oil), like Glue: a cop that drives in slides.
 using UnityEngine;
 
 public class Oil : MonoBehaviour {

@@ -1,4 +1,4 @@
-// Player death, rebuilt from its callers: once MyCollision's health is gone, explode, disable the car, end the run.
+// Player death: once MyCollision's health is gone, explode, disable the car, end the run.
 using UnityEngine;
 
 public class PlayerDeath : MonoBehaviour

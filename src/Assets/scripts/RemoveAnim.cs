@@ -1,4 +1,4 @@
-// Layer-12 prop removal, rebuilt from its callers: when hit it shrinks away and deactivates.
+// Layer-12 prop removal: when hit it shrinks away and deactivates.
 using UnityEngine;
 
 public class RemoveAnim : MonoBehaviour
