@@ -9,8 +9,8 @@ public class DynamicScale : MonoBehaviour {
 
 	private void Awake () {
 		origScale = me.sizeDelta;
-		float rootScale = (float)(origScale.x*1.778f);
-		float rootScaleY = (float)(origScale.y*1.778f);
+		float rootScale = origScale.x*1.778f;
+		float rootScaleY = origScale.y*1.778f;
 		altScale = new Vector2((int)rootScale, (int)rootScaleY);
 	}
 

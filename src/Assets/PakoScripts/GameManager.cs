@@ -347,7 +347,7 @@ public class GameManager : MonoBehaviour {
 		Vector3 velocity = player.gameObject.GetComponent<Rigidbody>().velocity;
 		player.gameObject.GetComponent<PlayerDeath>().DisableMe();
 		Destroy(player.gameObject);
-		GameObject newPlayer = (GameObject) Instantiate(playerTemp, pos, rot);
+		GameObject newPlayer = Instantiate(playerTemp, pos, rot);
 		
 		if (!GeneralManager.Instance.isCurrentUnlocked()) {
 			foreach (Renderer rend in newPlayer.transform.GetComponentsInChildren<Renderer>()) {				
@@ -496,8 +496,8 @@ public class GameManager : MonoBehaviour {
 		ClosePanels();
 		if (SoundManager.Instance != null)
 			SoundManager.Instance.PlayMusic();
-		playerCol = (MyCollision)player.gameObject.GetComponent<MyCollision>();
-		playerRb = (Rigidbody)player.gameObject.GetComponent<Rigidbody>();
+		playerCol = player.gameObject.GetComponent<MyCollision>();
+		playerRb = player.gameObject.GetComponent<Rigidbody>();
 		
 		
 		itemBarRenderer = itemBar.gameObject.GetComponent<Image>();
@@ -506,7 +506,7 @@ public class GameManager : MonoBehaviour {
 			ShowItemInfo();
 		
 		
-		bBall = Instantiate(beachBall) as GameObject;
+		bBall = Instantiate(beachBall);
         bBall.SetActive(false);
         bBall.transform.position = -Vector3.up * 888f;
         
@@ -1404,7 +1404,7 @@ public class GameManager : MonoBehaviour {
 			return;
 		}
 		float minimumLimit = score;
-		float diamondLimit = (float)TableEntry.diamondLimit;
+		float diamondLimit = TableEntry.diamondLimit;
 		float platinumLimit = score;
 		float goldLimit = TableEntry.goldLimit;
 		float bronzeLimit = TableEntry.bronzeLimit;
@@ -1976,7 +1976,7 @@ public class GameManager : MonoBehaviour {
 			PoolManager.Instance.godmodeParticle, player.transform.position, Quaternion.identity);
 		
 		playerCol.SetAmok(true);
-		GameObject amokObject = Instantiate(PoolManager.Instance.amok) as GameObject;
+		GameObject amokObject = Instantiate(PoolManager.Instance.amok);
 		if(amokObject != null){
 			amokObject.transform.position = player.position;
 			amokObject.transform.rotation = Quaternion.identity;
@@ -2068,7 +2068,7 @@ public class GameManager : MonoBehaviour {
 			
 			if(hit[i].gameObject.layer == 9 || hit[i].gameObject.layer == 10) {
 				
-				MyCollision mc = (MyCollision)hit[i].gameObject.GetComponent<MyCollision>();
+				MyCollision mc = hit[i].gameObject.GetComponent<MyCollision>();
 				if (mc != null) {
 					mc.KillByExplosion();
 				}
@@ -2091,7 +2091,7 @@ public class GameManager : MonoBehaviour {
 		pooledItems = new List<GameObject>();
 		
 		for(int i = 0; i < pooledAmount; i++) {
-			GameObject obj = (GameObject)Instantiate(item);
+			GameObject obj = Instantiate(item);
 			obj.SetActive(false);
 			pooledItems.Add(obj);
 		}

@@ -27,8 +27,8 @@ public class Heilunta : MonoBehaviour {
 		if ( Random.value < 0.5f ) r = -1;
 		if ( Random.value < 0.5f ) r2 = 1;
 		
-		transform.Rotate( (float)r2 * Vector3.forward * (float)angle);
-		transform.Rotate( (float)r2 * Vector3.right * (float)angle *(float)r);
+		transform.Rotate( r2 * Vector3.forward * angle);
+		transform.Rotate( r2 * Vector3.right * angle *r);
 		active = true;
 		timer = Time.time + duration;
 	}

@@ -9,7 +9,7 @@ public class LampChanger : MonoBehaviour {
 		if ( currentDL != null ) {
 			Destroy(currentDL.gameObject);
 		}
-		GameObject o = Instantiate(lamp) as GameObject;
+		GameObject o = Instantiate(lamp);
 		o.name = myLightName;
 		Destroy(this);
 	}

@@ -7,8 +7,8 @@ public class LogoScale : MonoBehaviour {//screen can be short
 	
 	void Awake() {
 		origScale = me.sizeDelta;
-		float xd = (float)origScale.x * 1.778f;
-		float yd = (float)origScale.y * 1.778f;
+		float xd = origScale.x * 1.778f;
+		float yd = origScale.y * 1.778f;
 		altScale = new Vector2( (int)xd, (int)yd );
 	}
 	

@@ -70,7 +70,7 @@ public class StageLibrary : MonoBehaviour {
 
         PlayerPrefs.SetInt("StageIndex", index);
 
-        currentStage = Instantiate (stages [index].gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+        currentStage = Instantiate (stages [index].gameObject, Vector3.zero, Quaternion.identity);
 
         Debug.Log("[" + PFData.mapNames[index] + "] is unlocked: " + TableManager.Instance.isUnlocked());
 

@@ -48,7 +48,7 @@ public class StagePooler : MonoBehaviour {
     void Awake (){
 		
 		current = this;
-		starteri = GameObject.Instantiate(starterPiece,Vector3.zero,Quaternion.identity) as GameObject;
+		starteri = GameObject.Instantiate(starterPiece,Vector3.zero,Quaternion.identity);
 		starteri.SetActive(true);
         starteri.name = "STARTER_GROUND_ZERO";
         
@@ -148,7 +148,7 @@ public class StagePooler : MonoBehaviour {
         stagePieces = new List<GameObject>(); //pelin päivityksessä lisätty
 
         for(int i=0; i<count; i++) {
-            GameObject t_obj = GameObject.Instantiate(variousPieces[Random.Range(0,variousPieces.Length)]) as GameObject;
+            GameObject t_obj = GameObject.Instantiate(variousPieces[Random.Range(0,variousPieces.Length)]);
 			t_obj.SetActive(false);
 			stagePieces.Add(t_obj);
 		}
@@ -161,7 +161,7 @@ public class StagePooler : MonoBehaviour {
 		if(uncommonPieces!=null && uncommonPieces.Length>0) {
 			uncommonPieces =  MyUtils.shuffledGameObjects(uncommonPieces);
 			for(int i=0; i<uncommonPieces.Length; i++) {
-				GameObject t_obj = GameObject.Instantiate(uncommonPieces[i]) as GameObject;
+				GameObject t_obj = GameObject.Instantiate(uncommonPieces[i]);
 				t_obj.SetActive(false);
 				uncommonStagePieces.Add(t_obj);
 			}
@@ -174,7 +174,7 @@ public class StagePooler : MonoBehaviour {
 		if(uniquePieces!=null && uniquePieces.Length>0) {
 			uniquePieces =  MyUtils.shuffledGameObjects(uniquePieces);
 			for(int i=0; i<uniquePieces.Length; i++) {
-				GameObject t_obj = GameObject.Instantiate(uniquePieces[i]) as GameObject;
+				GameObject t_obj = GameObject.Instantiate(uniquePieces[i]);
 				t_obj.SetActive(false);
 				specialPieces.Add(t_obj);
 			}
