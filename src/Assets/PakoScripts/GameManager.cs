@@ -1749,7 +1749,7 @@ public class GameManager : MonoBehaviour {
 				
 				currentTimeScale = bulletTimeScale;
 				Time.fixedDeltaTime =
-					Time.timeScale*0.02f;
+					Time.timeScale*origFixedDeltaTime;
 				
 				
 				
