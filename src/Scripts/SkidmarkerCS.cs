@@ -93,8 +93,7 @@ public class SkidmarkerCS : MonoBehaviour
         } else
         {
             // connect to previous mark when close enough
-            Vector3 lastDistance = gizmoPos - lastPos[1];
-            if (lastDistance.magnitude < markWidth * 10f)
+            if ((gizmoPos - lastPos[1]).magnitude < markWidth * 10f)
             {
                 vertices[0] = lastPos[1];
             }

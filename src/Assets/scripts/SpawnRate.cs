@@ -170,7 +170,7 @@ public class SpawnRate : MonoBehaviour
 
         var myRotation = -player_vel;
 
-        GameObject prefab = Instantiate(enemyType, fixedPos, Quaternion.LookRotation(myRotation, transform.up)) as GameObject;
+        Instantiate(enemyType, fixedPos, Quaternion.LookRotation(myRotation, transform.up));
 
     }
 
@@ -184,7 +184,7 @@ public class SpawnRate : MonoBehaviour
 
        var myRotation = player.position - fixedPos;
 
-        GameObject prefab = Instantiate(enemyType, fixedPos, Quaternion.LookRotation(myRotation, transform.up)) as GameObject;
+        Instantiate(enemyType, fixedPos, Quaternion.LookRotation(myRotation, transform.up));
 
 
     }
@@ -201,7 +201,7 @@ public class SpawnRate : MonoBehaviour
             var dif = player.position - fixedPos;
             myRotation = Quaternion.LookRotation(dif, transform.up);
         }
-        GameObject prefab = Instantiate(enemyType, fixedPos, myRotation) as GameObject;
+        Instantiate(enemyType, fixedPos, myRotation);
 
 
     }
@@ -225,7 +225,7 @@ public class SpawnRate : MonoBehaviour
 
         var pos = player.position + sijainnit[index].pos;
         pos.y = heightPosFix;
-        GameObject prefab = Instantiate(enemyType, pos, sijainnit[index].rot) as GameObject;
+        Instantiate(enemyType, pos, sijainnit[index].rot);
 
 
 

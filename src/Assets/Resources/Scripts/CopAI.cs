@@ -188,8 +188,7 @@ public class CopAI : MonoBehaviour {
         wantedEuler.z = 0.0f;
         targetRot = Quaternion.Euler(wantedEuler);
         transform.rotation = Quaternion.Slerp(transform.rotation, targetRot, Time.deltaTime * rotSpeed);
-        var turnValue = transform.localEulerAngles;
-        if ( turnValue.y > lastTurnValue ) {
+        if ( transform.localEulerAngles.y > lastTurnValue ) {
             steer = Mathf.Lerp(steer, 1.0f, Time.deltaTime);
             }
         else if ( transform.localEulerAngles.y < lastTurnValue ) {

@@ -70,27 +70,26 @@ public class CountSpawn : MonoBehaviour {
         wantedPos.y = 0;
         Vector3 newPos = player.position + wantedPos;
         Vector3 rotDir = -wantedPos;
-        GameObject spawned = (GameObject) Instantiate(enemyType, newPos, Quaternion.LookRotation(rotDir, transform.up));
+        Instantiate(enemyType, newPos, Quaternion.LookRotation(rotDir, transform.up));
         }
 
     void CircleSpawn () {
         var randomOffset = Random.insideUnitCircle.normalized * radius;
         Vector3 newPos = player.position + new Vector3(randomOffset.x, 0, randomOffset.y);
         Vector3 rotDir = player.position - newPos;
-        GameObject spawned = (GameObject) Instantiate(enemyType, newPos, Quaternion.LookRotation(rotDir, transform.up));
+        Instantiate(enemyType, newPos, Quaternion.LookRotation(rotDir, transform.up));
         }
 
     void DeadlyCloudSpawn () {
         Vector3 randomOffset;
-        var temb = Random.insideUnitCircle;
-        randomOffset = temb.normalized * radius * Random.value;
+        randomOffset = Random.insideUnitCircle.normalized * radius * Random.value;
         Vector3 newPos = player.position + new Vector3(randomOffset.x, heightPosFix , randomOffset.y);
         Quaternion targetRot = Quaternion.identity;
         if ( lookAtPlayer ) {
             Vector3 rotDir = player.position - newPos;
             targetRot = Quaternion.LookRotation(rotDir, transform.up);
             }
-        GameObject spawned = (GameObject)Instantiate(enemyType, newPos, targetRot);
+        Instantiate(enemyType, newPos, targetRot);
         }
 
     void CreateSquare () {
@@ -107,7 +106,7 @@ public class CountSpawn : MonoBehaviour {
     void SquareSpawn () {
         Vector3 newPos = player.position + sijainnit[index].pos;
 		newPos.y = heightPosFix;
-        GameObject spawned = (GameObject) Instantiate(enemyType, newPos, sijainnit[index].rot);
+        Instantiate(enemyType, newPos, sijainnit[index].rot);
         index++;
         if (index >= sijainnit.Count) {
             index = 0;

@@ -62,6 +62,6 @@ public class DiscoFloor : MonoBehaviour {
             return;
             }
         ballDropped = true;
-        GameObject spawned = (GameObject) Instantiate(myMaster.discoBall, transform.position + (Vector3.up * 60), Quaternion.identity);
+        Instantiate(myMaster.discoBall, transform.position + (Vector3.up * 60), Quaternion.identity);
         }
 	}
