@@ -4,8 +4,8 @@ public static class MyUtils
 {
     public static string floatToTimecodeString(float seconds)
     {
-        int h = (int)Mathf.Round(seconds * 100f);
-        return (h / 6000).ToString("00") + ":" + (h / 100 % 60).ToString("00") + "." + (h % 100).ToString("00");
+        int hundredths = (int)Mathf.Round(seconds * 100f);
+        return (hundredths / 6000).ToString("00") + ":" + (hundredths / 100 % 60).ToString("00") + "." + (hundredths % 100).ToString("00");
     }
 
     public static string formattedDistance(float meters)

@@ -161,7 +161,7 @@ public class Salama : MonoBehaviour
 
     private void SetStartPos()
     {
-        int futher = 0;
+        int offsetIndex = 0;
 
         // randomize offset order
         randomPos = MyUtils.shuffledVectors(randomPos);
@@ -169,7 +169,7 @@ public class Salama : MonoBehaviour
         // set the vertexes of the line
         for (int i = 0; i < count; i++)
         {
-            lineRenderer.SetPosition(i, markers[i].transform.position + randomPos[futher]);
+            lineRenderer.SetPosition(i, markers[i].transform.position + randomPos[offsetIndex]);
 
             // start from strike target
             if (i == 0) {
@@ -177,8 +177,8 @@ public class Salama : MonoBehaviour
             }
 
             // distribute across offsets
-            futher++;
-            if (futher >= randomPos.Length) { futher = 0; }
+            offsetIndex++;
+            if (offsetIndex >= randomPos.Length) { offsetIndex = 0; }
 
         }
 
@@ -189,7 +189,7 @@ public class Salama : MonoBehaviour
 
     private void LightningMovement()
     {
-        int futher = 0;
+        int offsetIndex = 0;
 
         randomPos = MyUtils.shuffledVectors(randomPos);
 
@@ -198,11 +198,11 @@ public class Salama : MonoBehaviour
 
         for (int i = 1; i < count; i++)
         {
-            lineRenderer.SetPosition(i, targetSpot + markers[i].transform.position + randomPos[futher]);
+            lineRenderer.SetPosition(i, targetSpot + markers[i].transform.position + randomPos[offsetIndex]);
 
             // distribute across offsets
-            futher++;
-            if (futher >= randomPos.Length) { futher = 0; }
+            offsetIndex++;
+            if (offsetIndex >= randomPos.Length) { offsetIndex = 0; }
 
         }
 

@@ -28,9 +28,9 @@ public class SimpleFollower : MonoBehaviour
 			return;
 		}
 
-		bool toFarAway = (myLastPos - target.position).sqrMagnitude < (5f*5f);
+		bool closeEnough = (myLastPos - target.position).sqrMagnitude < (5f*5f);
 
-		if (toFarAway) {
+		if (closeEnough) {
 			me.position = target.position;
 		}
 

@@ -25,9 +25,9 @@ public class SkidPooler : MonoBehaviour
             GameObject obj = new GameObject("skidmark_" + i);
             obj.AddComponent<MeshFilter>();
 
-            MeshRenderer mesh = obj.AddComponent<MeshRenderer>();
-            mesh.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
-			mesh.material = skidMat;
+            MeshRenderer meshRenderer = obj.AddComponent<MeshRenderer>();
+            meshRenderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+			meshRenderer.material = skidMat;
             obj.AddComponent<ObjectDestroyer>();
 
             obj.SetActive(false);

@@ -24,9 +24,9 @@ public class SkidmarkerCS : MonoBehaviour
     void Start()
     {
         if (GameManager.Instance) {
-            Transform momo = Instantiate(GameManager.Instance.skidSmokePrefab, transform.position, transform.rotation);
-			momo.parent = transform;
-            smoke = momo.gameObject.GetComponent<ParticleSystem>();
+            Transform smokeTransform = Instantiate(GameManager.Instance.skidSmokePrefab, transform.position, transform.rotation);
+			smokeTransform.parent = transform;
+            smoke = smokeTransform.gameObject.GetComponent<ParticleSystem>();
             smoke.enableEmission = false;
         }
         else {

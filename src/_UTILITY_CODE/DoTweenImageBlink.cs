@@ -8,7 +8,7 @@ public class DoTweenImageBlink : MonoBehaviour {
 
 	public Image rendi;
 
-	bool testBool;
+	bool reachedEnd;
 	public bool negative;
 
 	private float initValue=1f;
@@ -35,12 +35,12 @@ public class DoTweenImageBlink : MonoBehaviour {
 	void Update () {
 
 		if(startValue>endValue-treshold){
-			testBool = true;
+			reachedEnd = true;
 		} else if(startValue<initValue+treshold){
-			testBool = false;
+			reachedEnd = false;
 		}
 
-		rendi.enabled = testBool==negative;
+		rendi.enabled = reachedEnd==negative;
 
 
 	}

@@ -266,10 +266,10 @@ public class TableManager : MonoBehaviour
 
         list.Reverse();
 
-        int tamanho = 10;
-        if (list.Count > tamanho)
+        int maxEntries = 10;
+        if (list.Count > maxEntries)
         {
-            for (int i = list.Count - 1; i >= tamanho; i--)
+            for (int i = list.Count - 1; i >= maxEntries; i--)
             {
                 list.RemoveAt(i);
             }

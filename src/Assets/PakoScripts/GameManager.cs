@@ -367,9 +367,9 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	private void CreateFirstEnemy(GameObject enemyTemp) {
-		GameObject newPlayer = (GameObject) Instantiate(enemyTemp, 
+		GameObject newEnemy = Instantiate(enemyTemp, 
 			respawn.position - new Vector3(3.5086f,0.2f,16.3f), respawn.rotation);
-			newPlayer.name = "FirstEnemy";
+			newEnemy.name = "FirstEnemy";
 	}
 	
 	public void ClosePanels() {
@@ -1907,11 +1907,11 @@ public class GameManager : MonoBehaviour {
 		int i = 0;
 		while (i < count) {
 
-			Vector3 adjustedPlayerPlayer = player.position;
-			adjustedPlayerPlayer.y = 0f;
+			Vector3 adjustedPlayerPos = player.position;
+			adjustedPlayerPos.y = 0f;
 			
 			if (PoolManager.Instance != null)
-				Instantiate(PoolManager.Instance.oil, adjustedPlayerPlayer, Quaternion.identity);
+				Instantiate(PoolManager.Instance.oil, adjustedPlayerPos, Quaternion.identity);
 			
 			yield return new WaitForSeconds(0.46f);
 			i++;
@@ -1922,11 +1922,11 @@ public class GameManager : MonoBehaviour {
 		int i = 0;
 		while (i < count) {
 
-			Vector3 adjustedPlayerPlayer = player.position;
-			adjustedPlayerPlayer.y = 0f;
+			Vector3 adjustedPlayerPos = player.position;
+			adjustedPlayerPos.y = 0f;
 			
 			if (PoolManager.Instance != null)
-				Instantiate(PoolManager.Instance.glue, adjustedPlayerPlayer, Quaternion.identity);
+				Instantiate(PoolManager.Instance.glue, adjustedPlayerPos, Quaternion.identity);
 			
 			yield return new WaitForSeconds(0.39f);
 			i++;
@@ -1988,33 +1988,33 @@ public class GameManager : MonoBehaviour {
 	
 	private void Flamer() {
 		
-		GameObject amok = Instantiate(PoolManager.Instance.flamer) as GameObject;
-		if(amok != null){
-			amok.transform.position = player.position;
-			amok.transform.rotation = Quaternion.identity;
-			amok.SetActive(true);		
+		GameObject flamerObject = Instantiate(PoolManager.Instance.flamer);
+		if(flamerObject != null){
+			flamerObject.transform.position = player.position;
+			flamerObject.transform.rotation = Quaternion.identity;
+			flamerObject.SetActive(true);		
 		}
 		
 	}
 	
 	private void LaserGrid() {
 		
-		GameObject amok = Instantiate(PoolManager.Instance.laserGrid) as GameObject;
-		if(amok != null){
-			amok.transform.position = player.position;
-			amok.transform.rotation = Quaternion.identity;
-			amok.SetActive(true);		
+		GameObject laserGridObject = Instantiate(PoolManager.Instance.laserGrid);
+		if(laserGridObject != null){
+			laserGridObject.transform.position = player.position;
+			laserGridObject.transform.rotation = Quaternion.identity;
+			laserGridObject.SetActive(true);		
 		}
 		
 	}
 	
 	private void Laser() {
 		
-		GameObject amok = Instantiate(PoolManager.Instance.laser) as GameObject;
-		if(amok != null){
-			amok.transform.position = player.position;
-			amok.transform.rotation = Quaternion.identity;
-			amok.SetActive(true);		
+		GameObject laserObject = Instantiate(PoolManager.Instance.laser);
+		if(laserObject != null){
+			laserObject.transform.position = player.position;
+			laserObject.transform.rotation = Quaternion.identity;
+			laserObject.SetActive(true);		
 		}
 		
 	}
@@ -2631,9 +2631,9 @@ public class GameManager : MonoBehaviour {
 			
 			if (radarPref != null) {
 				
-				Vector3 vel = curRadarTarget.transform.position - player.position;
+				Vector3 toTarget = curRadarTarget.transform.position - player.position;
 				radarPref.transform.position = player.position;
-				radarPref.transform.rotation = Quaternion.LookRotation(vel, Vector3.up);
+				radarPref.transform.rotation = Quaternion.LookRotation(toTarget, Vector3.up);
 				radarPref.SetActive(true);
 				
 			}

@@ -122,8 +122,8 @@ public class GhostAttacker : MonoBehaviour {
 	
 	void Move () {
 		anim.Play(idleAnim);	
-		Vector3 target = randomPos + GameManager.Instance.getPlayerTransform().position - GameManager.Instance.getPlayerTransform().right * offsetRight - GameManager.Instance.getPlayerTransform().forward * offsetForward;
-		targetDir = target - transform.position;
+		Vector3 followPos = randomPos + GameManager.Instance.getPlayerTransform().position - GameManager.Instance.getPlayerTransform().right * offsetRight - GameManager.Instance.getPlayerTransform().forward * offsetForward;
+		targetDir = followPos - transform.position;
 		targetDir += Vector3.up*height;
 		curVel = Vector3.Lerp(curVel, targetDir, slowness * Time.deltaTime);
 		transform.Translate( curVel * speed * Time.deltaTime, Space.World );

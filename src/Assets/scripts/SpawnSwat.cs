@@ -30,10 +30,10 @@ public class SpawnSwat : MonoBehaviour
         swatList = new List<GameObject>();
         for (int i = 0; i < maxCops; i++)
         {
-            GameObject prefab = Instantiate(enemyPrefab);
-            prefab.SetActive(false);
-            prefab.name = "SWAT_" + i;
-            swatList.Add(prefab);
+            GameObject swatCop = Instantiate(enemyPrefab);
+            swatCop.SetActive(false);
+            swatCop.name = "SWAT_" + i;
+            swatList.Add(swatCop);
         }
 
         InvokeRepeating("StartSpawning", delay, delay);

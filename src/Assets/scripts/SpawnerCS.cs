@@ -26,10 +26,10 @@ public class SpawnerCS : MonoBehaviour {
         mediumCops = new List<GameObject>();
         for (int i = 0; i < maxCops; i++)
         {
-            GameObject prefab = Instantiate(enemyType[0]);
-            prefab.SetActive(false);
-            prefab.name = "ENEMY_" + i;
-            mediumCops.Add(prefab);
+            GameObject enemy = Instantiate(enemyType[0]);
+            enemy.SetActive(false);
+            enemy.name = "ENEMY_" + i;
+            mediumCops.Add(enemy);
         }
 		
         for (int i = 0; i < mediumCops.Count; i++)

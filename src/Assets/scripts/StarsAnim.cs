@@ -8,12 +8,12 @@ public class StarsAnim : MonoBehaviour {
 
     Color myColor = Color.white;
     float tmpAlpha = 0.2f;
-    float animSpeed = 0.25f;
+    float animInterval = 0.25f;
 
     // Use this for initialization
     void Start() {
         Reset();
-        InvokeRepeating("Anim", 0 , animSpeed);
+        InvokeRepeating("Anim", 0 , animInterval);
     }
 	
     void Reset()

@@ -42,11 +42,11 @@ public class UICarMeshBrowser : MonoBehaviour {
 		}//if Generalmanager
 	}//updateCarMesh
 	
-	private void Paint(Material tmp)
+	private void Paint(Material mat)
 	{
 	   foreach ( Renderer rendi in carMeshes[current].GetComponentsInChildren<Renderer>() )
       	{
-         	rendi.material = tmp;
+         	rendi.material = mat;
       	}
 	}
 	

@@ -18,8 +18,8 @@ public class WakeUpRumbler : MonoBehaviour {
 	  if (!isDone && other.gameObject.layer == 9) //player
 	  {
 	    isDone = true;	
-	    GameObject tmp = (GameObject)Instantiate(runnerPrefab, transform.position, transform.rotation);
-	    tmp.transform.localScale = transform.localScale;
+	    GameObject runner = Instantiate(runnerPrefab, transform.position, transform.rotation);
+	    runner.transform.localScale = transform.localScale;
 	    
 	    	if (!GeneralManager.Instance.isUnlocked(unlockName))
     		{

@@ -203,12 +203,12 @@ public class CopAI : MonoBehaviour {
         }
 
 	public void Tilting () {
-		float tiltAroundZ = 0.0f;
-		float tiltAroundX = steer * tiltAngle;
+		float tiltAroundX = 0.0f;
+		float tiltAroundZ = steer * tiltAngle;
 		if (GameManager.Instance.isGameOver()) {
-            tiltAroundX = 0;
+            tiltAroundZ = 0;
             }
-		Quaternion finalRotation = Quaternion.Euler (tiltAroundZ, 0, tiltAroundX);
+		Quaternion finalRotation = Quaternion.Euler (tiltAroundX, 0, tiltAroundZ);
 		if ( carBody ) {
 			carBody.localRotation = Quaternion.Slerp(carBody.localRotation, finalRotation, Time.deltaTime * 2.5f * tiltSpeed);
 			}

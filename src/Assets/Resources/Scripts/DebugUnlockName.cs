@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class DebugUnlockName : MonoBehaviour {
     public Text myText;
-    private string tmp = string.Empty;
+    private string unlockText = string.Empty;
 
     float nextFlicker;
     int currCol;
@@ -20,7 +20,7 @@ public class DebugUnlockName : MonoBehaviour {
                 myText.fontSize = 48;
                 }
             }
-        myText.text = tmp;
+        myText.text = unlockText;
         }
 
     void Update () {
@@ -33,16 +33,16 @@ public class DebugUnlockName : MonoBehaviour {
                 }
             }
         if (GameManager.Instance.isGameOver() &&PlayerPrefs.HasKey("UnlockedSomething")) {
-            tmp = "\"" + Text.replace_str(PlayerPrefs.GetString("UnlockedSomething")) + "\"\n解锁!";
+            unlockText = "\"" + Text.replace_str(PlayerPrefs.GetString("UnlockedSomething")) + "\"\n解锁!";
             if (PlayerPrefs.HasKey("UnlockedStage")) {
-                tmp = "阶段解锁!";
+                unlockText = "阶段解锁!";
                 }
             myText.color = flickerColor();
             }
         else {
-            tmp = string.Empty;
+            unlockText = string.Empty;
             }
-        myText.text = tmp;
+        myText.text = unlockText;
 	    }
 
     Color flickerColor() {

@@ -9,7 +9,7 @@ public class DoTweenBlink : MonoBehaviour {
     public float treshold = 0.1f;
 	public Ease myEase;
     public LoopType myLoop;
-	private bool testBool;
+	private bool reachedEnd;
     public bool negative;
 
     public Renderer rendi;
@@ -29,11 +29,11 @@ public class DoTweenBlink : MonoBehaviour {
 	
 	void Update () {
 		if ( startValue > endValue - treshold ) {
-			testBool = true;
+			reachedEnd = true;
 			}
 		else if ( startValue < initValue + treshold ) {
-			testBool = false;
+			reachedEnd = false;
 			}
-        rendi.enabled = (testBool == negative)? true:false;
+        rendi.enabled = reachedEnd == negative;
 		}
 	}

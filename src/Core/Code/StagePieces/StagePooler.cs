@@ -114,21 +114,21 @@ public class StagePooler : MonoBehaviour {
 		return (gridSquares-1)/2;
 	}
 
-	public bool isTaken(Vector2 tmp) {
-		if(tmp==Vector2.zero) return true;
-		return takenGridPoints.Contains(tmp);
+	public bool isTaken(Vector2 gridPoint) {
+		if(gridPoint==Vector2.zero) return true;
+		return takenGridPoints.Contains(gridPoint);
 	}
 
 	public bool isBusy() {
 		return busyGos.Count>0;
 	}
 
-	public void AddGridPoint(Vector2 tmp) {
-		if(!takenGridPoints.Contains(tmp)) takenGridPoints.Add(tmp);
+	public void AddGridPoint(Vector2 gridPoint) {
+		if(!takenGridPoints.Contains(gridPoint)) takenGridPoints.Add(gridPoint);
 	}
 
-	public void RemoveGridPoint(Vector2 tmp) {
-		if(takenGridPoints.Contains(tmp) && tmp != Vector2.zero) takenGridPoints.Remove(tmp);
+	public void RemoveGridPoint(Vector2 gridPoint) {
+		if(takenGridPoints.Contains(gridPoint) && gridPoint != Vector2.zero) takenGridPoints.Remove(gridPoint);
 	}
 
 
